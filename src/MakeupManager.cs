@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Voxelbusters.NativePlugins;
 using DG.Tweening;
 using Bone2D;
 

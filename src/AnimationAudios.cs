@@ -1,0 +1,36 @@
+using UnityEngine;
+using System;
+using System.Collections;
+
+/// <summary>
+/// Plays its voice clips one after another, each for its length, and reports the index of the
+/// clip playing through onChanage, then -1 when the last one has ended.
+/// </summary>
+public class AnimationAudios : MonoBehaviour
+{
+    public AudioClip[] audios;
+
+    public Action<int> onChanage;
+
+    IEnumerator Start()
+    {
+        // One frame first, so the listeners bind in their own Start.
+        yield return null;
+
+        for (int i = 0; i < audios.Length; i++)
+        {
+            AudioManager.Instance.PlaySoundEffect(audios[i]);
+            Report(i);
+            yield return new WaitForSeconds(audios[i] ? audios[i].length : 0f);
+        }
+        Report(-1);
+    }
+
+    void Report(int index)
+    {
+        if (onChanage != null)
+        {
+            onChanage(index);
+        }
+    }
+}

@@ -1,0 +1,28 @@
+/// <summary>
+/// Records the module (screen) the player is in and whether ads may show there.
+/// </summary>
+public class ModuleManager
+{
+	private static ModuleManager s_instance;
+
+	public static ModuleManager Instance
+	{
+		get
+		{
+			if (s_instance == null)
+			{
+				s_instance = new ModuleManager();
+			}
+			return s_instance;
+		}
+	}
+
+	public string currentModule;
+	public bool showAds;
+
+	public void EnterModule(string module, bool showAds)
+	{
+		currentModule = module;
+		this.showAds = showAds;
+	}
+}

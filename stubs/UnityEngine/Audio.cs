@@ -1,4 +1,4 @@
-// Stands in for Unity's audio: silent clips; a source prints `sound|music|stop <clip name>` when played or stopped.
+// Stands in for Unity's audio: silent clips; a source prints `music <clip>` for Play, `sound <clip>` for PlayOneShot, `stop <clip>` for Stop.
 using System;
 
 namespace UnityEngine
@@ -24,8 +24,6 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1, pitch = 1;
         public bool loop, mute, playOnAwake = true;
-        // Set by whoever plays music through this source (AudioManager); a looping source counts as music too.
-        public bool music;
         bool m_Playing;
         float m_Start;
 
@@ -43,13 +41,13 @@ namespace UnityEngine
             if (clip == null) return;
             m_Playing = true;
             m_Start = Time.time;
-            Print(music || loop ? "music" : "sound", clip);
+            Print("music", clip);
         }
 
         public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1); }
         public void PlayOneShot(AudioClip c, float volumeScale)
         {
-            if (c != null) Print(music ? "music" : "sound", c);
+            if (c != null) Print("sound", c);
         }
 
         public void Stop()

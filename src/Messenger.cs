@@ -15,15 +15,6 @@ public static class Messenger
 		s_events[eventName] = current + listener;
 	}
 
-	public static void RemoveListener(string eventName, Action listener)
-	{
-		Action current;
-		if (s_events.TryGetValue(eventName, out current))
-		{
-			s_events[eventName] = current - listener;
-		}
-	}
-
 	public static void DispatchEvent(string eventName)
 	{
 		Action listeners;

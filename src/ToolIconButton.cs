@@ -4,8 +4,7 @@ using UnityEngine.EventSystems;
 
 /// <summary>
 /// An icon of an icon bar. A tap on an unlocked icon fires onClickEvent; a tap on a locked one opens
-/// the shop popup instead and fires nothing. The optional child "Lock" shows the lock. Content
-/// icons open with the all-content purchase, Level icons with the all-levels one.
+/// the shop popup instead and fires nothing. The optional child "Lock" shows the lock.
 /// </summary>
 public class ToolIconButton : MonoBehaviour, IPointerClickHandler
 {
@@ -22,15 +21,9 @@ public class ToolIconButton : MonoBehaviour, IPointerClickHandler
 
     /// <summary>
     /// Callers may set lockType between Instantiate and Start, so the lock image follows it here.
-    /// Icons built after a purchase (the page unlocks only those it had) open if it covers them.
     /// </summary>
     void Start()
     {
-        if ((lockType == LockType.Content && UnlockManager.instance.GetUnlockAllContent()) ||
-            (lockType == LockType.Level && UnlockManager.instance.GetUnlockAllLevel()))
-        {
-            lockType = LockType.None;
-        }
         ShowLock();
     }
 

@@ -168,7 +168,7 @@ public static class Player
 	public static void Show()
 	{
 		StringBuilder sb = new StringBuilder();
-		sb.Append("scene " + SceneManager.GetActiveScene().name);
+		sb.Append("objects of " + SceneManager.GetActiveScene().name + ":");
 		foreach (GameObject g in Roots())
 			Show(g.transform, 1, sb);
 		Engine.Print(sb.ToString());

@@ -21,7 +21,7 @@ public class AnimationAudios : MonoBehaviour
         {
             AudioManager.Instance.PlaySoundEffect(audios[i]);
             Report(i);
-            yield return new WaitForSeconds(audios[i] ? audios[i].length : 0f);
+            yield return new WaitForSeconds(audios[i].length);
         }
         Report(-1);
     }

@@ -38,10 +38,6 @@ public class AudioManager : MonoBehaviour
 
 	public void PlaySoundEffect(AudioClip clip, float volume = 1, float delay = 0)
 	{
-		if (clip == null)
-		{
-			return;
-		}
 		if (delay > 0)
 		{
 			StartCoroutine(PlayLater(clip, volume, delay));

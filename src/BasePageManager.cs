@@ -64,11 +64,10 @@ public abstract class BasePageManager : MonoBehaviour
 			string key = string.IsNullOrEmpty(asset.key) ? asset.path : asset.key;
 			WWW www = new WWW(FileUtil.streamingAssetPath + asset.path);
 			yield return www;
-			// A missing file caches null, so the slot that shows it stays empty without an error.
-			Texture2D tex = string.IsNullOrEmpty(www.error) ? www.textureNonReadable : null;
+			Texture2D tex = www.textureNonReadable;
 			if (asset.type == AssetType.Sprite)
 			{
-				cacheSprite[key] = tex ? Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), asset.pivot, 100, 0, asset.meshType) : null;
+				cacheSprite[key] = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), asset.pivot, 100, 0, asset.meshType);
 			}
 			else
 			{

@@ -4,7 +4,7 @@ using DG.Tweening;
 
 /// <summary>
 /// A tool icon whose dragged target (drager.dragTarget, the icon's child "Tool") is dropped on a
-/// slot: an enabled 2D collider tagged slotTag (any collider when empty) under the target. While
+/// slot: an enabled 2D collider tagged slotTag under the target. While
 /// dragged, the target is lifted to the root so it moves over everything.
 /// On a drop over a slot, currentCollider is the slot and triggerMethod is sent upwards from it with
 /// this tool (e.g. "OnBoardTrigger" to FanBuildViewController); the handler takes over by calling
@@ -21,14 +21,6 @@ public class CollisionTriggerTool : MonoBehaviour
     public Collider2D currentCollider;
 
     private bool m_Dragging;
-
-    void Awake()
-    {
-        if (drager == null)
-        {
-            drager = GetComponent<UGUIDrag>();
-        }
-    }
 
     void Start()
     {
@@ -60,13 +52,9 @@ public class CollisionTriggerTool : MonoBehaviour
 
     void OnEndDrag(UGUIDrag drag, PointerEventData eventData)
     {
-        if (!m_Dragging)
-        {
-            return;
-        }
         foreach (Collider2D slot in Physics2D.OverlapPointAll(drager.dragTarget.position))
         {
-            if (string.IsNullOrEmpty(slotTag) || slot.CompareTag(slotTag))
+            if (slot.CompareTag(slotTag))
             {
                 currentCollider = slot;
                 slot.SendMessageUpwards(triggerMethod, this, SendMessageOptions.DontRequireReceiver);
@@ -105,10 +93,7 @@ public class CollisionTriggerTool : MonoBehaviour
 
     public void SetDragEnable(bool enable)
     {
-        if (drager)
-        {
-            drager.enabled = enable;
-        }
+        drager.enabled = enable;
     }
 
     public void ResetStatus()

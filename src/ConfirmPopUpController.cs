@@ -14,9 +14,7 @@ public class ConfirmPopUpController : MonoBehaviour
 	public RectTransform container;
 	public Text messageText;
 
-	private bool m_result;
-
-	public event Action<bool> OnCallBack;
+	private Action<bool> m_onCallBack;
 
 	void Awake()
 	{
@@ -33,7 +31,7 @@ public class ConfirmPopUpController : MonoBehaviour
 		mask.DOFade(0.5f, 0.25f);
 		AudioManager.Instance.PlaySoundEffect("UI/pop_up_open");
 		container.DOScale(Vector3.one, 0.3f).SetEase(Ease.OutBack).SetDelay(0.2f);
-		OnCallBack += callBack;
+		m_onCallBack += callBack;
 	}
 
 	public void OnClickYES()
@@ -56,32 +54,25 @@ public class ConfirmPopUpController : MonoBehaviour
 			return;
 		}
 		enabled = false;
-		m_result = result;
 		AudioManager.Instance.PlaySoundEffect("UI/button_common");
 		mask.DOFade(0, 0.25f);
 		AudioManager.Instance.PlaySoundEffect("UI/pop_up_close");
 		container.DOScale(Vector3.zero, 0.3f).SetEase(Ease.InBack).OnComplete(() =>
 		{
-			if (OnCallBack != null)
+			if (m_onCallBack != null)
 			{
-				OnCallBack(m_result);
+				m_onCallBack(result);
 			}
-			OnCallBack = null;
 			Destroy(gameObject);
 		});
 	}
 
 	/// <summary>
-	/// Puts the popup on the canvas and makes it the shown one; null when the prefab is missing.
+	/// Puts the popup on the canvas and makes it the shown one.
 	/// </summary>
 	public static ConfirmPopUpController CreateAlert()
 	{
-		ConfirmPopUpController prefab = Resources.Load<ConfirmPopUpController>("ConfirmPopUp");
-		if (prefab == null)
-		{
-			return null;
-		}
-		instance = Instantiate(prefab);
+		instance = Instantiate(Resources.Load<ConfirmPopUpController>("ConfirmPopUp"));
 		instance.transform.SetParent(GameObject.FindGameObjectWithTag("Canvas").transform);
 		instance.transform.localScale = Vector3.one;
 		instance.transform.localPosition = Vector3.zero;

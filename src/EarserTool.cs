@@ -2,14 +2,13 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 
 /// <summary>
-/// Erases every painter of painterCanvas where the UGUIDrag on this object is dragged; triggerPos
-/// marks the tip (the drag target when unset). While dragged, the loop sound dragSoundPath plays and
-/// the particle system under the dragged object runs.
+/// Erases every painter of painterCanvas where the UGUIDrag on this object is dragged. While
+/// dragged, the loop sound dragSoundPath plays and the particle system under the dragged object
+/// runs.
 /// </summary>
 public class EarserTool : MonoBehaviour
 {
     public RenderTexturePainter[] painterCanvas;
-    public Transform triggerPos;
     public string dragSoundPath;
 
     private UGUIDrag m_Drag;
@@ -45,47 +44,30 @@ public class EarserTool : MonoBehaviour
         {
             AudioManager.Instance.PlayMusic(dragSoundPath, 1f, true, true);
         }
-        ParticleSystem particle = drag.GetComponentInChildren<ParticleSystem>();
-        if (particle)
-        {
-            particle.Play();
-        }
+        drag.GetComponentInChildren<ParticleSystem>().Play();
     }
 
     void OnDrag(UGUIDrag drag, PointerEventData eventData)
     {
-        if (!enabled || painterCanvas == null)
+        if (!enabled)
         {
             return;
         }
-        Vector3 screenPos = Camera.main.WorldToScreenPoint((triggerPos ? triggerPos : drag.dragTarget).position);
+        Vector3 screenPos = Camera.main.WorldToScreenPoint(drag.dragTarget.position);
         foreach (RenderTexturePainter painter in painterCanvas)
         {
-            if (painter)
-            {
-                painter.isErase = true;
-                painter.Drawing(screenPos);
-            }
+            painter.isErase = true;
+            painter.Drawing(screenPos);
         }
     }
 
     void OnEndDrag(UGUIDrag drag, PointerEventData eventData)
     {
         StopSounds();
-        ParticleSystem particle = drag.GetComponentInChildren<ParticleSystem>();
-        if (particle)
+        drag.GetComponentInChildren<ParticleSystem>().Stop();
+        foreach (RenderTexturePainter painter in painterCanvas)
         {
-            particle.Stop();
-        }
-        if (painterCanvas != null)
-        {
-            foreach (RenderTexturePainter painter in painterCanvas)
-            {
-                if (painter)
-                {
-                    painter.EndDraw();
-                }
-            }
+            painter.EndDraw();
         }
     }
 }

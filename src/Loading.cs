@@ -20,7 +20,6 @@ public class Loading : MonoBehaviour
 
 	const float k_MinShowTime = 1f;
 
-	private bool m_sceneLoaded;
 	private Action m_onRemoved;
 
 	void Awake()
@@ -33,7 +32,6 @@ public class Loading : MonoBehaviour
 	{
 		yield return new WaitForSeconds(delay);
 		float loadTime = Time.time;
-		m_sceneLoaded = true;
 		SceneManager.LoadScene(nextScene);
 		while (m_onRemoved == null)
 		{
@@ -52,13 +50,10 @@ public class Loading : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Called by the new page after its Init; the old page's call, before the load, is ignored.
+	/// Called by the new page after its Init.
 	/// </summary>
 	public void PageReady(Action onLoadingRemoved)
 	{
-		if (m_sceneLoaded)
-		{
-			m_onRemoved = onLoadingRemoved;
-		}
+		m_onRemoved = onLoadingRemoved;
 	}
 }

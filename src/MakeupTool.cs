@@ -5,8 +5,7 @@ using DG.Tweening;
 /// <summary>
 /// A makeup brush: where the UGUIDrag on this object is dragged it paints sourceTex through
 /// painterCanvas and sourceTex2 through painterCanvas2 (a painter keeps its own source while the
-/// matching texture is unset). triggerPos marks the tip (the drag target when unset). When let go,
-/// the brush slides back to where the drag began.
+/// matching texture is unset). When let go, the brush slides back to where the drag began.
 /// </summary>
 public class MakeupTool : MonoBehaviour
 {
@@ -14,13 +13,9 @@ public class MakeupTool : MonoBehaviour
     public RenderTexturePainter painterCanvas2;
     public Texture2D sourceTex;
     public Texture2D sourceTex2;
-    public Transform triggerPos;
 
     private UGUIDrag m_Drag;
-    private Vector3 m_Home;
-    private bool m_Away;
-    private bool m_Jumping;
-    private float m_JumpY;
+    private Vector3 m_StartPos;
 
     void Awake()
     {
@@ -28,7 +23,6 @@ public class MakeupTool : MonoBehaviour
         m_Drag.OnBeginDragAction += OnBeginDrag;
         m_Drag.OnDragAction += OnDrag;
         m_Drag.OnEndDragAction += OnEndDrag;
-        m_JumpY = ((RectTransform)transform).anchoredPosition.y;
     }
 
     /// <summary>
@@ -36,43 +30,22 @@ public class MakeupTool : MonoBehaviour
     /// </summary>
     public void PlayJumpAnim()
     {
-        if (m_Jumping || m_Away)
-        {
-            return;
-        }
-        m_Jumping = true;
-        ((RectTransform)transform).DOAnchorPosY(m_JumpY + 20f, 0.15f).SetEase(Ease.OutCubic).SetLoops(2, LoopType.Yoyo)
-            .OnComplete(() => { m_Jumping = false; });
-    }
-
-    /// <summary>
-    /// Hidden while away (its tweens killed), the brush is put back home at once.
-    /// </summary>
-    void OnDisable()
-    {
-        if (m_Away)
-        {
-            m_Drag.dragTarget.localPosition = m_Home;
-            m_Away = false;
-        }
-        m_Jumping = false;
+        RectTransform rt = (RectTransform)transform;
+        // A hop or a way back still running ends first, so the brush hops from where it rests.
+        rt.DOKill(true);
+        rt.DOAnchorPosY(rt.anchoredPosition.y + 20f, 0.15f).SetEase(Ease.OutCubic).SetLoops(2, LoopType.Yoyo);
     }
 
     void OnBeginDrag(UGUIDrag drag, PointerEventData eventData)
     {
-        // A brush grabbed on its way back keeps the home of the first drag.
-        if (!m_Away)
-        {
-            m_Home = drag.dragTarget.localPosition;
-            m_Away = true;
-        }
-        drag.dragTarget.DOKill();
-        m_Jumping = false;
+        // A brush grabbed on its way back ends that move first, so it still goes back home.
+        drag.dragTarget.DOKill(true);
+        m_StartPos = drag.dragTarget.localPosition;
     }
 
     void OnDrag(UGUIDrag drag, PointerEventData eventData)
     {
-        Vector3 screenPos = Camera.main.WorldToScreenPoint((triggerPos ? triggerPos : drag.dragTarget).position);
+        Vector3 screenPos = Camera.main.WorldToScreenPoint(drag.dragTarget.position);
         Paint(painterCanvas, sourceTex, screenPos);
         Paint(painterCanvas2, sourceTex2, screenPos);
     }
@@ -92,14 +65,11 @@ public class MakeupTool : MonoBehaviour
 
     void OnEndDrag(UGUIDrag drag, PointerEventData eventData)
     {
-        if (painterCanvas)
-        {
-            painterCanvas.EndDraw();
-        }
+        painterCanvas.EndDraw();
         if (painterCanvas2)
         {
             painterCanvas2.EndDraw();
         }
-        drag.dragTarget.DOLocalMove(m_Home, 0.3f).SetEase(Ease.OutCubic).OnComplete(() => { m_Away = false; });
+        drag.dragTarget.DOLocalMove(m_StartPos, 0.3f).SetEase(Ease.OutCubic);
     }
 }

@@ -1,43 +1,30 @@
 using UnityEngine;
 
 /// <summary>
-/// Tells how much of a painter's zone has been painted: the share of checkData's points that a
-/// stroke has passed over. Sits beside the RenderTexturePainter it checks.
+/// Tells how much of a painter's zone has been painted: the share of the points of the
+/// ScribbleCheckData on this object (local to this transform) that a stroke has passed over. Sits
+/// beside the RenderTexturePainter it checks.
 /// </summary>
 public class PaintCompleteChecker : MonoBehaviour
 {
-    /// <summary>
-    /// The ScribbleCheckData on this object when unset; its points are local to this transform.
-    /// </summary>
-    public ScribbleCheckData checkData;
-
+    private ScribbleCheckData m_CheckData;
     private bool[] m_Reached;
     private int m_ReachedCount;
     private Vector2 m_Last;
     private bool m_HasLast;
 
+    void Start()
+    {
+        m_CheckData = GetComponent<ScribbleCheckData>();
+        m_Reached = new bool[m_CheckData.checkPoints.Count];
+    }
+
     /// <summary>
-    /// 0 to 1; a zone without points counts as done.
+    /// 0 to 1.
     /// </summary>
     public float Progress
     {
-        get
-        {
-            if (!Data() || checkData.checkPoints.Count == 0)
-            {
-                return 1f;
-            }
-            return m_ReachedCount / (float)checkData.checkPoints.Count;
-        }
-    }
-
-    bool Data()
-    {
-        if (checkData == null)
-        {
-            checkData = GetComponent<ScribbleCheckData>();
-        }
-        return checkData != null;
+        get { return m_ReachedCount / (float)m_Reached.Length; }
     }
 
     /// <summary>
@@ -45,20 +32,11 @@ public class PaintCompleteChecker : MonoBehaviour
     /// </summary>
     public void Drawing(Vector3 screenPos)
     {
-        if (!Data())
-        {
-            return;
-        }
-        var points = checkData.checkPoints;
-        if (m_Reached == null || m_Reached.Length != points.Count)
-        {
-            m_Reached = new bool[points.Count];
-            m_ReachedCount = 0;
-        }
+        var points = m_CheckData.checkPoints;
         Vector2 local = transform.InverseTransformPoint(Camera.main.ScreenToWorldPoint(screenPos));
         Vector2 from = m_HasLast ? m_Last : local;
         Vector2 segment = local - from;
-        float radius = checkData.gridSize.x * 0.01f;
+        float radius = m_CheckData.gridSize.x * 0.01f;
         for (int i = 0; i < points.Count; i++)
         {
             if (m_Reached[i])

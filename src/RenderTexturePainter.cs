@@ -13,13 +13,12 @@ public class RenderTexturePainter : MonoBehaviour
     /// While set, every stroke shows the whole source at once.
     /// </summary>
     public bool isShowSource;
-    /// <summary>
-    /// Brush radius in canvas pixels.
-    /// </summary>
-    public float brushSize = 25f;
+
+    // Brush radius in canvas pixels.
+    const float k_BrushSize = 25f;
 
     /// <summary>
-    /// Serialized so that a copy of the object (Instantiate) shows and keeps the same painting.
+    /// Serialized so that a copy of the object (Instantiate) keeps the painting.
     /// </summary>
     [SerializeField]
     private Texture2D m_Canvas;
@@ -31,13 +30,40 @@ public class RenderTexturePainter : MonoBehaviour
         get { return m_Canvas != null; }
     }
 
+    /// <summary>
+    /// A copy goes on painting on a canvas of its own, so the painting it was copied from stays.
+    /// </summary>
+    void Awake()
+    {
+        if (m_Canvas)
+        {
+            Texture2D canvas = new Texture2D(m_Canvas.width, m_Canvas.height);
+            canvas.SetPixels(m_Canvas.GetPixels());
+            canvas.Apply();
+            ShowCanvas(canvas);
+        }
+    }
+
     public void Init()
     {
         if (!sourceTexture)
         {
             return;
         }
-        m_Canvas = new Texture2D(sourceTexture.width, sourceTexture.height);
+        ShowCanvas(new Texture2D(sourceTexture.width, sourceTexture.height));
+        if (isShowSource)
+        {
+            ShowScribbleComplete();
+        }
+        else
+        {
+            ClearCanvas();
+        }
+    }
+
+    void ShowCanvas(Texture2D canvas)
+    {
+        m_Canvas = canvas;
         m_Canvas.wrapMode = TextureWrapMode.Clamp;
         SpriteRenderer sr = GetComponent<SpriteRenderer>();
         if (sr)
@@ -51,14 +77,6 @@ public class RenderTexturePainter : MonoBehaviour
             {
                 rd.material.mainTexture = m_Canvas;
             }
-        }
-        if (isShowSource)
-        {
-            ShowScribbleComplete();
-        }
-        else
-        {
-            ClearCanvas();
         }
     }
 
@@ -83,8 +101,7 @@ public class RenderTexturePainter : MonoBehaviour
         Vector3 local = transform.InverseTransformPoint(Camera.main.ScreenToWorldPoint(screenPos));
         Vector2 pixel = new Vector2(local.x * 100f + m_Canvas.width * 0.5f, local.y * 100f + m_Canvas.height * 0.5f);
         Vector2 from = m_HasLast ? m_LastPixel : pixel;
-        float step = Mathf.Max(1f, brushSize * 0.5f);
-        int count = Mathf.CeilToInt(Vector2.Distance(from, pixel) / step);
+        int count = Mathf.CeilToInt(Vector2.Distance(from, pixel) / (k_BrushSize * 0.5f));
         for (int i = 0; i <= count; i++)
         {
             Stamp(count == 0 ? pixel : Vector2.Lerp(from, pixel, i / (float)count));
@@ -96,7 +113,7 @@ public class RenderTexturePainter : MonoBehaviour
 
     void Stamp(Vector2 center)
     {
-        int r = Mathf.CeilToInt(brushSize);
+        int r = Mathf.CeilToInt(k_BrushSize);
         int x0 = Mathf.Max(0, (int)center.x - r), x1 = Mathf.Min(m_Canvas.width - 1, (int)center.x + r);
         int y0 = Mathf.Max(0, (int)center.y - r), y1 = Mathf.Min(m_Canvas.height - 1, (int)center.y + r);
         for (int x = x0; x <= x1; x++)
@@ -104,7 +121,7 @@ public class RenderTexturePainter : MonoBehaviour
             for (int y = y0; y <= y1; y++)
             {
                 float dx = x - center.x, dy = y - center.y;
-                if (dx * dx + dy * dy <= brushSize * brushSize)
+                if (dx * dx + dy * dy <= k_BrushSize * k_BrushSize)
                 {
                     m_Canvas.SetPixel(x, y, isErase || !sourceTexture ? Color.clear : SourcePixel(x, y));
                 }

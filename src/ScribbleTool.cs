@@ -3,14 +3,12 @@ using UnityEngine.EventSystems;
 
 /// <summary>
 /// Paints sourceTex (the painter's own source when unset) through painterCanvas where the UGUIDrag
-/// on this object is dragged. triggerPos marks the tip (the drag target when unset). Painting stops
-/// while the component is disabled.
+/// on this object is dragged. Painting stops while the component is disabled.
 /// </summary>
 public class ScribbleTool : MonoBehaviour
 {
     public RenderTexturePainter painterCanvas;
     public Texture2D sourceTex;
-    public Transform triggerPos;
 
     private UGUIDrag m_Drag;
 
@@ -28,7 +26,7 @@ public class ScribbleTool : MonoBehaviour
 
     void OnDrag(UGUIDrag drag, PointerEventData eventData)
     {
-        if (!enabled || !painterCanvas)
+        if (!enabled)
         {
             return;
         }
@@ -36,14 +34,11 @@ public class ScribbleTool : MonoBehaviour
         {
             painterCanvas.sourceTexture = sourceTex;
         }
-        painterCanvas.Drawing(Camera.main.WorldToScreenPoint((triggerPos ? triggerPos : drag.dragTarget).position));
+        painterCanvas.Drawing(Camera.main.WorldToScreenPoint(drag.dragTarget.position));
     }
 
     void OnEndDrag(UGUIDrag drag, PointerEventData eventData)
     {
-        if (painterCanvas)
-        {
-            painterCanvas.EndDraw();
-        }
+        painterCanvas.EndDraw();
     }
 }

@@ -23,7 +23,6 @@ public class SpriteDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDr
 
     private Vector3 m_StartPos;
     private Vector3 m_Offset;
-    private bool m_Dragging;
 
     void Awake()
     {
@@ -51,7 +50,6 @@ public class SpriteDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDr
         {
             return;
         }
-        m_Dragging = true;
         dragTarget.DOKill();
         m_Offset = dragTarget.position - PointerWorld(eventData);
         transform.localScale = Vector3.one * 1.2f;
@@ -63,7 +61,7 @@ public class SpriteDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDr
 
     public void OnDrag(PointerEventData eventData)
     {
-        if (!canDrag || !m_Dragging)
+        if (!canDrag)
         {
             return;
         }
@@ -79,11 +77,10 @@ public class SpriteDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDr
     /// </summary>
     public void OnEndDrag(PointerEventData eventData)
     {
-        if (!canDrag || !m_Dragging)
+        if (!canDrag)
         {
             return;
         }
-        m_Dragging = false;
         transform.localScale = Vector3.one;
         if (OnEndDragAction != null)
         {
@@ -94,7 +91,6 @@ public class SpriteDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDr
 
     public void BackPosition()
     {
-        m_Dragging = false;
         dragTarget.DOKill();
         dragTarget.DOMove(m_StartPos, 0.3f).SetEase(Ease.OutCubic).OnComplete(() =>
         {

@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 
 /// <summary>
 /// Drags dragTarget (this transform when unset) after the pointer, keeping the offset between the
-/// target and the pointer taken when the drag began. Disabling the component stops the drag.
+/// target and the pointer taken when the drag began. A disabled component gets no drag events.
 /// </summary>
 public class UGUIDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
 {
@@ -38,10 +38,6 @@ public class UGUIDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
 
     public void OnBeginDrag(PointerEventData eventData)
     {
-        if (!enabled)
-        {
-            return;
-        }
         m_Offset = dragTarget.position - PointerWorld(eventData);
         if (OnBeginDragAction != null)
         {
@@ -51,10 +47,6 @@ public class UGUIDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
 
     public void OnDrag(PointerEventData eventData)
     {
-        if (!enabled)
-        {
-            return;
-        }
         dragTarget.position = PointerWorld(eventData) + m_Offset;
         if (OnDragMoveAction != null)
         {
@@ -68,7 +60,7 @@ public class UGUIDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
 
     public void OnEndDrag(PointerEventData eventData)
     {
-        if (enabled && OnEndDragAction != null)
+        if (OnEndDragAction != null)
         {
             OnEndDragAction(this, eventData);
         }

@@ -30,7 +30,7 @@ public class UnlockManager
 
 	public bool IsBought(string productId)
 	{
-		return !string.IsNullOrEmpty(productId) && PlayerPrefs.GetInt(productId, 0) == 1;
+		return PlayerPrefs.GetInt(productId, 0) == 1;
 	}
 
 	public bool GetUnlockAllContent()

@@ -1,48 +1,19 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
 // Issue 9: the foam and scribble tools, the dialog text and the block layer, played in the
 // player's Components scene.
-public class ComponentTests : IDisposable
+public class ComponentTests : PlayerTest
 {
-	StringWriter m_out = new StringWriter();
-	string m_prefs = Path.GetTempFileName();
 	List<float> m_progress = new List<float>();
 	int m_completed;
 
-	public ComponentTests()
+	public ComponentTests() : base("Components")
 	{
-		Engine.Reset();
-		PlayerPrefs.path = m_prefs;
-		Engine.output = m_out;
-		Player.Setup();
-		SceneManager.LoadScene("Components");
 		Engine.Step();
-	}
-
-	public void Dispose()
-	{
-		Assert.DoesNotContain("Exception", m_out.ToString());
-		Assert.DoesNotContain("error", m_out.ToString());
-		Engine.Reset();
-		Engine.output = Console.Out;
-		File.Delete(m_prefs);
-	}
-
-	static T Get<T>(string path)
-	{
-		return Player.Find(path).GetComponent<T>();
-	}
-
-	int Count(string line)
-	{
-		return m_out.ToString().Split('\n').Count(l => l.TrimEnd('\r') == line);
 	}
 
 	void Drag(string path, float x, float y)
@@ -87,6 +58,7 @@ public class ComponentTests : IDisposable
 		Engine.Run(0.3f);
 		Assert.Equal(0, zone.childCount);
 		Assert.Equal(8, Count("sound Effect/foam_remove"));
+		Clean("error");
 	}
 
 	[Fact]
@@ -115,6 +87,7 @@ public class ComponentTests : IDisposable
 		Assert.Equal(new Vector3(-3, 0, 0), pen.transform.position);
 		Drag("ScribbleTool", 3, 0);
 		Assert.Equal(1, m_completed);
+		Clean("error");
 	}
 
 	[Fact]
@@ -132,6 +105,7 @@ public class ComponentTests : IDisposable
 		Assert.Equal("Let's play.", text.text);
 		Engine.Run(1);
 		Assert.Equal(0f, bubble.localScale.x, 3);
+		Clean("error");
 	}
 
 	[Fact]
@@ -150,5 +124,6 @@ public class ComponentTests : IDisposable
 		Assert.NotNull(UnityEngine.Object.FindObjectOfType<BlockLayer>());
 		Engine.Run(0.1f);
 		Assert.Null(UnityEngine.Object.FindObjectOfType<BlockLayer>());
+		Clean("error");
 	}
 }

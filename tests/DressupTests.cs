@@ -1,6 +1,3 @@
-using System;
-using System.IO;
-using System.Linq;
 using Stars;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -8,36 +5,11 @@ using UnityEngine.UI;
 using Xunit;
 
 // Issue 8: dress-up, played in the player's Dressup scene with the map open up to it.
-public class DressupTests : IDisposable
+public class DressupTests : PlayerTest
 {
-	StringWriter m_out = new StringWriter();
-	string m_prefs = Path.GetTempFileName();
-
 	public DressupTests()
 	{
-		Engine.Reset();
-		PlayerPrefs.path = m_prefs;
-		Engine.output = m_out;
-		BasePageManager.cacheSprite.Clear();
-		BasePageManager.sharedData.Clear();
-		// Where finish goes; the player's own builder replaces this one when it has it.
-		Engine.RegisterScene("MapPage", () => { });
-		Player.Setup();
 		UnlockManager.instance.SetMapLevel(5);
-	}
-
-	public void Dispose()
-	{
-		Assert.DoesNotContain("Exception", m_out.ToString());
-		Assert.DoesNotContain("error", m_out.ToString());
-		Engine.Reset();
-		Engine.output = Console.Out;
-		File.Delete(m_prefs);
-	}
-
-	void Do(string commands)
-	{
-		Player.Run(new StringReader(commands.Replace(';', '\n')));
 	}
 
 	static GameManager.DIYFan Fan(string sector, string keel, string pendant)
@@ -113,5 +85,6 @@ public class DressupTests : IDisposable
 		Assert.Equal(0, UnityEngine.Object.FindObjectOfType<DressupUIController>().diyFanIcons.childCount);
 		view = UnityEngine.Object.FindObjectOfType<DressupViewController>();
 		Assert.Equal("module5/headwear/headwear_1.png", Shown(view.jamsime.GetComponentInChildren<BodyPart>(true).headwear));
+		Clean("error");
 	}
 }

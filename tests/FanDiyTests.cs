@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -7,53 +6,20 @@ using UnityEngine.UI;
 using Xunit;
 
 // Issue 6: the fan DIY page: design, build and decorate, played from the scene's start.
-public class FanDiyTests : IDisposable
+public class FanDiyTests : PlayerTest
 {
-	StringWriter m_out = new StringWriter();
-	string m_prefs = Path.GetTempFileName();
-
 	public FanDiyTests()
 	{
-		Engine.Reset();
-		PlayerPrefs.path = m_prefs;
-		Engine.output = m_out;
-		BasePageManager.cacheSprite.Clear();
-		BasePageManager.sharedData.Clear();
-		// Where the finish goes; the player's own builder replaces this one when it has it.
-		Engine.RegisterScene("MapPage", () => { });
-		Player.Setup();
 		// The fan DIY is the map's second place: opened once the party is decorated.
 		PlayerPrefs.SetInt("UnlockMapLevel", 2);
 		SceneManager.LoadScene("FanDiy");
 		Do("wait 6");
 	}
 
-	public void Dispose()
-	{
-		Engine.Reset();
-		Engine.output = Console.Out;
-		File.Delete(m_prefs);
-	}
-
-	void Do(string commands)
-	{
-		Player.Run(new StringReader(commands.Replace(';', '\n')));
-	}
-
-	static T Get<T>(string path)
-	{
-		return Player.Find(path).GetComponent<T>();
-	}
-
 	static float Mark(Transform line)
 	{
 		Sprite s = line.GetComponent<SpriteRenderer>().sprite;
 		return s == null ? 0 : s.texture.GetPixel(150, 4).a;
-	}
-
-	void NoErrors()
-	{
-		Assert.DoesNotMatch("Exception|error|Couldn't", m_out.ToString());
 	}
 
 	// Tape to each line's end, pen back along it; then the saw along lines 0, 2, 3, 1.
@@ -104,7 +70,7 @@ public class FanDiyTests : IDisposable
 	[Fact]
 	public void DesignMeasuresMarksAndSawsTheFourLines()
 	{
-		Assert.Equal(1, m_out.ToString().Split('\n').Count(l => l.Trim() == "sound InGame/FanDIY/0 - I_want_a_fan"));
+		Assert.Equal(1, Count("sound InGame/FanDIY/0 - I_want_a_fan"));
 		Design(true);
 		Transform boards = Player.Find("DesignView/Boards").transform;
 		Assert.Equal(new Vector3(1.37f, 0.94f, 0), boards.Find("board_4").localPosition);
@@ -115,7 +81,7 @@ public class FanDiyTests : IDisposable
 		Assert.Null(UnityEngine.Object.FindObjectOfType<FanDesignViewController>());
 		Assert.True(Player.Find("BuildView").activeSelf);
 		Assert.True(Player.Find("Icons/Board/Tip").activeSelf);
-		NoErrors();
+		Clean("error|Couldn't");
 	}
 
 	[Fact]
@@ -133,7 +99,7 @@ public class FanDiyTests : IDisposable
 		Button finish = Get<Button>("ButtonFinish");
 		Assert.True(finish.enabled);
 		Assert.Equal(-60f, ((RectTransform)finish.transform).anchoredPosition.x, 3);
-		NoErrors();
+		Clean("error|Couldn't");
 	}
 
 	[Fact]
@@ -170,6 +136,6 @@ public class FanDiyTests : IDisposable
 		Assert.Equal(new[] { "2", "1", "2", "1", "1" }, new[] { fan.keelStyle, fan.keelColor, fan.sectorStyle, fan.sectorColor, fan.pendant });
 		Assert.Equal(3, PlayerPrefs.GetInt("UnlockMapLevel", 0));
 		Assert.Equal("MapPage", SceneManager.GetActiveScene().name);
-		NoErrors();
+		Clean("error|Couldn't");
 	}
 }

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using Bone2D;
 using UnityEngine;
@@ -7,52 +5,10 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 // Issue 3: the launch scene and the home page, played through the player's typed commands.
-public class HomeTests : IDisposable
+public class HomeTests : PlayerTest
 {
-	StringWriter m_out;
-	string m_prefs = Path.GetTempFileName();
-
-	public HomeTests()
-	{
-		Start();
-	}
-
-	// A fresh start of the player (the prefs file is kept, as on a device).
-	void Start()
-	{
-		Engine.Reset();
-		PlayerPrefs.path = m_prefs;
-		Engine.output = m_out = new StringWriter();
-		// Where the home page goes; the player's own builder replaces this one when it has it.
-		Engine.RegisterScene("Comic1Page", () => { });
-		Player.Setup();
-		SceneManager.LoadScene(Player.LaunchScene);
-	}
-
-	public void Dispose()
-	{
-		Engine.Reset();
-		Engine.output = Console.Out;
-		File.Delete(m_prefs);
-	}
-
-	void Do(string commands)
-	{
-		Player.Run(new StringReader(commands.Replace(';', '\n')));
-	}
-
-	int Count(string line)
-	{
-		return m_out.ToString().Split('\n').Count(l => l.TrimEnd('\r') == line);
-	}
-
-	static T Get<T>(string path)
-	{
-		return Player.Find(path).GetComponent<T>();
-	}
+	public HomeTests() : base(Player.LaunchScene) { }
 
 	// From the start to the home page with its intro done.
 	void Home()
@@ -78,7 +34,7 @@ public class HomeTests : IDisposable
 
 		PlayerPrefs.SetInt("audio", 0);
 		PlayerPrefs.Save();
-		Start();
+		Start(Player.LaunchScene);
 		Do("wait 0.3");
 		Assert.Equal(0f, AudioListener.volume);
 	}
@@ -140,7 +96,7 @@ public class HomeTests : IDisposable
 		Do("tap BtnSound");
 		Assert.Equal(0f, AudioListener.volume);
 		Assert.Equal(0, PlayerPrefs.GetInt("audio", 1));
-		Start();
+		Start(Player.LaunchScene);
 		Home();
 		Assert.Equal(0f, AudioListener.volume);
 		Assert.True(Get<Toggle>("BtnSound").isOn);

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using Bone2D;
 using UnityEngine;
@@ -7,34 +5,8 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 // Issue 7: makeup, face paint and the lipstick that follows the mouth, played in their scenes.
-public class MakeupTests : IDisposable
+public class MakeupTests : PlayerTest
 {
-	StringWriter m_out = new StringWriter();
-	string m_prefs = Path.GetTempFileName();
-
-	public MakeupTests()
-	{
-		Engine.Reset();
-		PlayerPrefs.path = m_prefs;
-		Engine.output = m_out;
-		BasePageManager.cacheSprite.Clear();
-		BasePageManager.cacheTexture2D.Clear();
-		BasePageManager.sharedData.Clear();
-		Player.Setup();
-	}
-
-	public void Dispose()
-	{
-		Engine.Reset();
-		Engine.output = Console.Out;
-		File.Delete(m_prefs);
-	}
-
-	void Do(string commands)
-	{
-		Player.Run(new StringReader(commands.Replace(';', '\n')));
-	}
-
 	// The scene, opened at that map level, with its intro played and its bars in.
 	BodyPart Open(string scene, int level)
 	{
@@ -74,11 +46,6 @@ public class MakeupTests : IDisposable
 			Assert.True(Painted(b) > 0);
 		}
 		Do("tap BtnBack;wait 0.6");
-	}
-
-	void NoErrors()
-	{
-		Assert.DoesNotMatch("Exception|Couldn't open", m_out.ToString());
 	}
 
 	[Fact]
@@ -127,7 +94,7 @@ public class MakeupTests : IDisposable
 		Assert.Equal("module3/necklace/necklace1.png", next.necklace.sprite.name);
 		Assert.True(Painted(next.eyelash) > 0);
 		Assert.False(next.otherHairs[0].gameObject.activeSelf);
-		NoErrors();
+		Clean("Couldn't open");
 	}
 
 	[Fact]
@@ -173,7 +140,7 @@ public class MakeupTests : IDisposable
 		BodyPart s = GameManager.Instance.savedJasmine.GetComponent<BodyPart>();
 		Assert.Equal("module4/facepaint3/facepaint_3_2.png", s.facepaint3.sprite.name);
 		Assert.Equal(painted, Painted(s.facepaint1));
-		NoErrors();
+		Clean("Couldn't open");
 	}
 
 	[Fact]
@@ -194,6 +161,6 @@ public class MakeupTests : IDisposable
 				Assert.Equal(sm.uvs, mesh.uv);
 			}
 		}
-		NoErrors();
+		Clean("Couldn't open");
 	}
 }

@@ -1,63 +1,11 @@
-using System;
-using System.IO;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
 // Issue 4: the two comics, the map and Escape back to the map, played through the player.
-public class MapTests : IDisposable
+public class MapTests : PlayerTest
 {
 	static readonly string[] s_Scenes = { "DecoraParty", "FanDiy", "Makeup", "Facepaint", "Dressup", "PartyPage" };
-	StringWriter m_out;
-	string m_prefs = Path.GetTempFileName();
-
-	// A fresh start of the player at this scene (the prefs file is kept, as on a device).
-	void Start(string scene)
-	{
-		Engine.Reset();
-		PlayerPrefs.path = m_prefs;
-		Engine.output = m_out = new StringWriter();
-		BasePageManager.cacheSprite.Clear();
-		// Where the map goes; the player's own builders replace these when it has them.
-		foreach (string s in s_Scenes)
-			Engine.RegisterScene(s, () => { });
-		Player.Setup();
-		SceneManager.LoadScene(scene);
-	}
-
-	public void Dispose()
-	{
-		Engine.Reset();
-		BasePageManager.sharedData.Clear();
-		Engine.output = Console.Out;
-		File.Delete(m_prefs);
-	}
-
-	void Do(string commands)
-	{
-		Player.Run(new StringReader(commands.Replace(';', '\n')));
-	}
-
-	int Count(string line)
-	{
-		return m_out.ToString().Split('\n').Count(l => l.TrimEnd('\r') == line);
-	}
-
-	// No script exception printed before the given line (what a next scene prints is not ours).
-	void Clean(string upTo = null)
-	{
-		string s = m_out.ToString();
-		int i = upTo == null ? -1 : s.IndexOf(upTo);
-		s = i < 0 ? s : s.Substring(0, i);
-		Assert.DoesNotContain("Exception", s);
-		Assert.DoesNotContain("error:", s);
-	}
-
-	static T Get<T>(string path)
-	{
-		return Player.Find(path).GetComponent<T>();
-	}
 
 	[Fact]
 	public void Comic1PlaysItsPanelsAndLineThenTheMapAndSkipsOnce()
@@ -163,7 +111,7 @@ public class MapTests : IDisposable
 			Do("wait 0.6");
 			Assert.Equal(1, Count("scene " + s_Scenes[i]));
 			Assert.Equal(1, Count("sound UI/blink"));
-			Clean("scene " + s_Scenes[i]);
+			Clean(upTo: "scene " + s_Scenes[i]);
 		}
 	}
 

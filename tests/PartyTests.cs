@@ -6,41 +6,8 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 // Issue 5: decorating the party room, the party time and the icon locks, played in the player.
-public class PartyTests : IDisposable
+public class PartyTests : PlayerTest
 {
-	StringWriter m_out;
-	string m_prefs = Path.GetTempFileName();
-
-	public PartyTests()
-	{
-		Engine.Reset();
-		PlayerPrefs.path = m_prefs;
-		Engine.output = m_out = new StringWriter();
-		BasePageManager.cacheSprite.Clear();
-		BasePageManager.sharedData.Clear();
-		// Where the pages go (the player's own builders replace these).
-		Engine.RegisterScene("MapPage", () => { });
-		Engine.RegisterScene("Comic2Page", () => { });
-		Player.Setup();
-	}
-
-	public void Dispose()
-	{
-		Engine.Reset();
-		Engine.output = Console.Out;
-		File.Delete(m_prefs);
-	}
-
-	void Do(string commands)
-	{
-		Player.Run(new StringReader(commands.Replace(';', '\n')));
-	}
-
-	int Count(string line)
-	{
-		return m_out.ToString().Split('\n').Count(l => l.TrimEnd('\r') == line);
-	}
-
 	// Taps b (if any), then steps frames until cond holds, at most 30 seconds.
 	void Until(Func<bool> cond, string b = null)
 	{
@@ -115,13 +82,6 @@ public class PartyTests : IDisposable
 	{
 		foreach (string s in lines)
 			Assert.Equal(n, Count("sound Party/" + s));
-	}
-
-	// Nothing thrown, no command missed its object.
-	void Clean()
-	{
-		Assert.DoesNotContain("Exception", m_out.ToString());
-		Assert.DoesNotContain("error:", m_out.ToString());
 	}
 
 	[Fact]

@@ -25,22 +25,10 @@ namespace DG.Tweening
         public static Tweener DOScale(this Transform t, float end, float duration) { return t.DOScale(new Vector3(end, end, end), duration); }
         public static Tweener DOScale(this Transform t, Vector3 end, float duration) { return To(t, () => t.localScale, v => t.localScale = v, end, duration); }
         public static Tweener DOMove(this Transform t, Vector3 end, float duration) { return To(t, () => t.position, v => t.position = v, end, duration); }
-        public static Tweener DOMoveX(this Transform t, float end, float duration)
-        {
-            return To(t, () => t.position.x, x => { Vector3 p = t.position; p.x = x; t.position = p; }, end, duration);
-        }
-        public static Tweener DOMoveY(this Transform t, float end, float duration)
-        {
-            return To(t, () => t.position.y, y => { Vector3 p = t.position; p.y = y; t.position = p; }, end, duration);
-        }
         public static Tweener DOLocalMove(this Transform t, Vector3 end, float duration) { return To(t, () => t.localPosition, v => t.localPosition = v, end, duration); }
         public static Tweener DOLocalMoveX(this Transform t, float end, float duration)
         {
             return To(t, () => t.localPosition.x, x => { Vector3 p = t.localPosition; p.x = x; t.localPosition = p; }, end, duration);
-        }
-        public static Tweener DOLocalMoveY(this Transform t, float end, float duration)
-        {
-            return To(t, () => t.localPosition.y, y => { Vector3 p = t.localPosition; p.y = y; t.localPosition = p; }, end, duration);
         }
         // Fast takes the shortest way to each angle; FastBeyond360 turns by end - start as given.
         public static Tweener DOLocalRotate(this Transform t, Vector3 end, float duration, RotateMode mode = RotateMode.Fast)
@@ -70,11 +58,9 @@ namespace DG.Tweening
         public static Tweener DOFade(this Material m, float end, float duration) { return To(m, () => m.color.a, a => m.color = A(m.color, a), end, duration); }
         public static Tweener DOColor(this Material m, Color end, float duration) { return To(m, () => C(m.color), v => m.color = C(v), C(end), duration); }
         public static Tweener DOFade(this SpriteRenderer r, float end, float duration) { return To(r, () => r.color.a, a => r.color = A(r.color, a), end, duration); }
-        public static Tweener DOColor(this SpriteRenderer r, Color end, float duration) { return To(r, () => C(r.color), v => r.color = C(v), C(end), duration); }
 
         // Kills the tweens whose target this is (not those inside a Sequence).
         public static int DOKill(this Component target, bool complete = false) { return DOTween.Kill(target, complete); }
-        public static int DOKill(this Material target, bool complete = false) { return DOTween.Kill(target, complete); }
     }
 
     public static class TweenSettingsExtensions
@@ -96,7 +82,6 @@ namespace DG.Tweening
     public static class TweenExtensions
     {
         public static T Play<T>(this T t) where T : Tween { t.isPlaying = true; return t; }
-        public static T Pause<T>(this T t) where T : Tween { t.isPlaying = false; return t; }
     }
 
     // DOTween's inspector-set tween component: nothing of it is called.

@@ -25,25 +25,9 @@ namespace UnityEngine
 		public virtual void Reset() { }
 	}
 
-	public sealed class WaitUntil : CustomYieldInstruction
-	{
-		Func<bool> m_Predicate;
-		public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
-		public override bool keepWaiting { get { return !m_Predicate(); } }
-	}
-
-	public sealed class WaitWhile : CustomYieldInstruction
-	{
-		Func<bool> m_Predicate;
-		public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
-		public override bool keepWaiting { get { return m_Predicate(); } }
-	}
-
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour m_Owner;
-		internal IEnumerator m_Routine;
-		internal string m_Method;
 		internal Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
 		internal float m_ResumeTime;
 		internal bool m_EndOfFrame, m_Done;
@@ -64,12 +48,10 @@ namespace UnityEngine
 		static List<Coroutine> s_Coroutines = new List<Coroutine>();
 		static List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			Coroutine c = new Coroutine();
 			c.m_Owner = owner;
-			c.m_Routine = routine;
-			c.m_Method = method;
 			c.m_Stack.Push(routine);
 			s_Coroutines.Add(c);
 			Advance(c);
@@ -128,10 +110,10 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, object which, string method)
+		internal static void StopCoroutines(MonoBehaviour owner)
 		{
 			foreach (Coroutine c in s_Coroutines.ToArray())
-				if (ReferenceEquals(c.m_Owner, owner) && (which == null && method == null || which == c || which == c.m_Routine || method != null && method == c.m_Method))
+				if (ReferenceEquals(c.m_Owner, owner))
 				{
 					c.m_Done = true;
 					s_Coroutines.Remove(c);
@@ -149,14 +131,9 @@ namespace UnityEngine
 			s_Invokes.Add(e);
 		}
 
-		internal static void CancelInvoke(MonoBehaviour target, string method)
+		internal static void CancelInvoke(MonoBehaviour target)
 		{
-			s_Invokes.RemoveAll(e => ReferenceEquals(e.target, target) && (method == null || e.method == method));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour target, string method)
-		{
-			return s_Invokes.Exists(e => ReferenceEquals(e.target, target) && (method == null || e.method == method));
+			s_Invokes.RemoveAll(e => ReferenceEquals(e.target, target));
 		}
 
 		static void RunInvokes()

@@ -25,8 +25,6 @@ namespace UnityEngine
 		static bool s_InStep;
 		static string s_PendingScene;
 		internal static string s_ActiveScene = "";
-		// EngineInput: pointer events to deliver inside the next Step, before Update (as an EventSystem would)
-		internal static Action s_FrameInput;
 
 		public static void Print(string line) { output.WriteLine(line); }
 
@@ -42,14 +40,7 @@ namespace UnityEngine
 					if (!mb.m_Awoken || mb.m_Started || mb.m_CreatedFrame >= Time.frameCount || !Runs(mb)) continue;
 					mb.m_Started = true;
 					IEnumerator routine = CallMessage(mb, "Start") as IEnumerator;
-					if (routine != null && mb.m_GameObject.activeInHierarchy) StartCoroutine(mb, routine, "Start");
-				}
-				if (s_FrameInput != null)
-				{
-					Action input = s_FrameInput;
-					s_FrameInput = null;
-					try { input(); }
-					catch (Exception e) { LogException(e); }
+					if (routine != null && mb.m_GameObject.activeInHierarchy) StartCoroutine(mb, routine);
 				}
 				Broadcast("Update");
 				RunCoroutines(false);
@@ -92,7 +83,6 @@ namespace UnityEngine
 			s_Coroutines.Clear(); s_Invokes.Clear(); s_Scenes.Clear(); s_Prefabs.Clear(); s_Clips.Clear();
 			s_Suspend = s_PrefabBuild = 0;
 			s_PendingScene = null;
-			s_FrameInput = null;
 			s_ActiveScene = "";
 			Time.Reset();
 			if (onReset != null) onReset();
@@ -143,7 +133,6 @@ namespace UnityEngine
 			foreach (GameObject go in s_Objects.ToArray())
 				if (go && go.m_Transform.m_Parent == null && !go.m_Kept && !go.m_IsPrefab) DestroyNow(go);
 			s_ActiveScene = name;
-			Time.s_LevelStart = Time.time;
 			Build(s_Scenes[name]);
 		}
 
@@ -225,7 +214,7 @@ namespace UnityEngine
 				MonoBehaviour mb = c as MonoBehaviour;
 				if (mb == null) continue;
 				Disable(mb);
-				StopCoroutines(mb, null, null);
+				StopCoroutines(mb);
 			}
 			foreach (Transform t in go.m_Transform.m_Children.ToArray())
 				if (t.m_GameObject.m_Active) HierarchyChanged(t.m_GameObject, active);
@@ -282,8 +271,8 @@ namespace UnityEngine
 			MonoBehaviour mb = c as MonoBehaviour;
 			if (mb == null) return;
 			s_Behaviours.Remove(mb);
-			StopCoroutines(mb, null, null);
-			CancelInvoke(mb, null);
+			StopCoroutines(mb);
+			CancelInvoke(mb);
 		}
 		static void DestroyTree(GameObject go)
 		{

@@ -9,15 +9,6 @@ namespace UnityEngine
     {
         static Vector2 ScreenOf(GameObject go) { return Camera.ToScreen(Camera.main, go.transform.position); }
 
-        // Where the pointer meets go's plane: the raycast result that handlers read.
-        static RaycastResult Hit(GameObject go, Vector2 pos)
-        {
-            Camera cam = Camera.main;
-            float camZ = cam != null ? cam.transform.position.z : -10;
-            Vector3 w = Camera.ToWorld(cam, new Vector3(pos.x, pos.y, go.transform.position.z - camZ));
-            return new RaycastResult { gameObject = go, worldPosition = w, screenPosition = pos, distance = w.z - camZ };
-        }
-
         // An inactive object, or a Graphic with raycastTarget off, takes no pointer events (as in Unity).
         static bool Takes(GameObject go)
         {
@@ -29,14 +20,12 @@ namespace UnityEngine
         {
             Input.mousePosition = pos;
             Input.SetMouse(0, true);
-            EventSystem.s_Over = hit && go.transform is RectTransform ? go : null;
             PointerEventData e = new PointerEventData(null)
             {
-                position = pos, pressPosition = pos, clickCount = 1, clickTime = Time.time, eligibleForClick = true, rawPointerPress = go
+                position = pos, eligibleForClick = true
             };
-            e.pointerCurrentRaycast = e.pointerPressRaycast = Hit(go, pos);
             if (!hit) return e;
-            e.pointerPress = ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerDownHandler) ?? ExecuteEvents.GetEventHandler<IPointerClickHandler>(go);
+            ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerDownHandler);
             return e;
         }
 
@@ -59,7 +48,6 @@ namespace UnityEngine
             Step();
             Release(go, e, hit);
             Step();
-            EventSystem.s_Over = null;
         }
 
         // Press and IBeginDragHandler at go, `steps` frames of IDragHandler moving to worldTo, then
@@ -72,7 +60,6 @@ namespace UnityEngine
             if (hit)
             {
                 e.eligibleForClick = false;
-                e.pointerDrag = ExecuteEvents.GetEventHandler<IDragHandler>(go);
                 e.dragging = true;
                 ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.beginDragHandler);
             }
@@ -82,22 +69,19 @@ namespace UnityEngine
                 Vector2 p = Vector2.Lerp(from, to, (float)i / steps);
                 e.delta = p - e.position;
                 e.position = p;
-                e.pointerCurrentRaycast = Hit(go, p);
                 Input.mousePosition = p;
                 if (hit) ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.dragHandler);
                 Step();
             }
             Release(go, e, hit);
             Step();
-            EventSystem.s_Over = null;
         }
 
-        // GetKeyDown(key) is true during the one frame this runs (GetKeyUp the frame after).
+        // GetKeyDown(key) is true during the one frame this runs.
         public static void PressKey(KeyCode key)
         {
-            Input.SetKey(key, true);
+            Input.SetKey(key);
             Step();
-            Input.SetKey(key, false);
         }
     }
 }

@@ -8,8 +8,6 @@ namespace UnityEngine.EventSystems
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
     public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
-    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
     public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
@@ -21,36 +19,16 @@ namespace UnityEngine.EventSystems
 
     public class BaseEventData
     {
-        public bool used;
         public BaseEventData(EventSystem eventSystem) { }
-        public GameObject selectedObject { get { return EventSystem.current.currentSelectedGameObject; } }
-        public void Use() { used = true; }
-    }
-
-    public struct RaycastResult
-    {
-        public GameObject gameObject;
-        public Vector3 worldPosition;
-        public Vector2 screenPosition;
-        public float distance;
-        public bool isValid { get { return gameObject != null; } }
     }
 
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left, Right, Middle }
-        public int pointerId;
-        public Vector2 position, pressPosition, delta;
+        public enum InputButton { Left }
+        public Vector2 position, delta;
         public InputButton button;
-        public GameObject pointerPress, pointerDrag, pointerEnter, rawPointerPress;
-        public int clickCount;
-        public float clickTime;
         public bool dragging, eligibleForClick;
-        public RaycastResult pointerCurrentRaycast, pointerPressRaycast;
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
-        public Camera pressEventCamera { get { return Camera.main; } }
-        public Camera enterEventCamera { get { return Camera.main; } }
-        public bool IsPointerMoving() { return delta.sqrMagnitude > 0; }
     }
 
     public static class ExecuteEvents
@@ -60,8 +38,6 @@ namespace UnityEngine.EventSystems
         public static readonly EventFunction<IPointerDownHandler> pointerDownHandler = (h, d) => h.OnPointerDown(P<PointerEventData>(d));
         public static readonly EventFunction<IPointerUpHandler> pointerUpHandler = (h, d) => h.OnPointerUp(P<PointerEventData>(d));
         public static readonly EventFunction<IPointerClickHandler> pointerClickHandler = (h, d) => h.OnPointerClick(P<PointerEventData>(d));
-        public static readonly EventFunction<IPointerEnterHandler> pointerEnterHandler = (h, d) => h.OnPointerEnter(P<PointerEventData>(d));
-        public static readonly EventFunction<IPointerExitHandler> pointerExitHandler = (h, d) => h.OnPointerExit(P<PointerEventData>(d));
         public static readonly EventFunction<IBeginDragHandler> beginDragHandler = (h, d) => h.OnBeginDrag(P<PointerEventData>(d));
         public static readonly EventFunction<IDragHandler> dragHandler = (h, d) => h.OnDrag(P<PointerEventData>(d));
         public static readonly EventFunction<IEndDragHandler> endDragHandler = (h, d) => h.OnEndDrag(P<PointerEventData>(d));
@@ -105,30 +81,5 @@ namespace UnityEngine.EventSystems
 
     public class EventSystem : UIBehaviour
     {
-        static EventSystem s_Current;
-        internal static GameObject s_Over;
-        GameObject m_Selected;
-
-        static EventSystem() { Engine.onReset += () => { s_Current = null; s_Over = null; }; }
-
-        // The scene's event system; one is made when the scene has none, as every Unity scene has one.
-        public static EventSystem current
-        {
-            get
-            {
-                if (s_Current == null) s_Current = Object.FindObjectOfType<EventSystem>();
-                if (s_Current == null) s_Current = new GameObject("EventSystem").AddComponent<EventSystem>();
-                return s_Current;
-            }
-            set { s_Current = value; }
-        }
-
-        public GameObject currentSelectedGameObject { get { return m_Selected; } }
-        public void SetSelectedGameObject(GameObject go) { m_Selected = go; }
-        public void SetSelectedGameObject(GameObject go, BaseEventData data) { m_Selected = go; }
-
-        // True while the host's pointer is on a UI object (a Graphic that takes raycasts, or its child).
-        public bool IsPointerOverGameObject() { return s_Over != null; }
-        public bool IsPointerOverGameObject(int pointerId) { return s_Over != null; }
     }
 }

@@ -28,7 +28,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return m_Transform; } }
-		public GameObject gameObject { get { return this; } }
 		public string tag { get { return m_Tag; } set { m_Tag = value ?? "Untagged"; } }
 		public int layer { get; set; }
 		public bool CompareTag(string tag) { return m_Tag == tag; }
@@ -56,9 +55,6 @@ namespace UnityEngine
 				if (!type.IsInstanceOfType(m_Transform)) m_Transform.ReplaceWith(new RectTransform());
 				return m_Transform;
 			}
-			foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type req in rc.m_Types)
-					if (GetComponent(req) == null) AddComponent(req);
 			Component c = AttachComponent(type);
 			Engine.Wake(c);
 			return c;
@@ -90,7 +86,6 @@ namespace UnityEngine
 		// Children are searched only when active (below this object), unless includeInactive.
 		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 		public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
-		public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
 		public Component GetComponentInChildren(Type type, bool includeInactive)
 		{
 			Component c = GetComponent(type);
@@ -105,7 +100,6 @@ namespace UnityEngine
 		}
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return Cast<T>(GetComponentsInChildren(typeof(T), includeInactive)); }
-		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
 		{
 			List<Component> r = new List<Component>();
@@ -119,16 +113,6 @@ namespace UnityEngine
 			if (!deep) return;
 			foreach (Transform child in m_Transform.m_Children)
 				if (includeInactive || child.m_GameObject.m_Active) child.m_GameObject.Collect(type, r, true, includeInactive);
-		}
-		public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
-		public Component GetComponentInParent(Type type)
-		{
-			for (Transform t = m_Transform; t != null; t = t.m_Parent)
-			{
-				Component c = t.m_GameObject.GetComponent(type);
-				if (c != null) return c;
-			}
-			return null;
 		}
 		public T[] GetComponentsInParent<T>(bool includeInactive = false)
 		{
@@ -145,16 +129,11 @@ namespace UnityEngine
 		}
 
 		// ---- messages ----
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			Engine.Send(new GameObject[] { this }, methodName, value, options);
 		}
-		public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
 		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
 		{
 			List<GameObject> gos = new List<GameObject>();
@@ -177,7 +156,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject FindGameObjectWithTag(string tag)
 		{
 			GameObject[] all = FindGameObjectsWithTag(tag);

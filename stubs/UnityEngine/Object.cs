@@ -15,7 +15,6 @@ namespace UnityEngine
 		internal bool m_Destroyed;
 
 		public virtual string name { get { return m_Name; } set { m_Name = value; } }
-		public int GetInstanceID() { return m_Id; }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 		public override int GetHashCode() { return m_Id; }
 		public override bool Equals(object other)
@@ -79,18 +78,10 @@ namespace UnityEngine
 		}
 
 		// ---- Instantiate ----
-		public static Object Instantiate(Object original) { return Clone(original, null, false, false, Vector3.zero, Quaternion.identity); }
-		public static Object Instantiate(Object original, Transform parent) { return Clone(original, parent, false, false, Vector3.zero, Quaternion.identity); }
-		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Clone(original, parent, instantiateInWorldSpace, false, Vector3.zero, Quaternion.identity); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, null, false, true, position, rotation); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Clone(original, parent, false, true, position, rotation); }
+		public static Object Instantiate(Object original) { return Clone(original); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent, worldPositionStays); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
 
-		static Object Clone(Object original, Transform parent, bool worldStays, bool placed, Vector3 pos, Quaternion rot)
+		static Object Clone(Object original)
 		{
 			if (!Alive(original)) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject srcGo = original as GameObject;
@@ -112,8 +103,6 @@ namespace UnityEngine
 				GameObject root = CopyTree(srcGo, null, map, pairs);
 				root.name = srcGo.name + "(Clone)";
 				foreach (Component src in pairs) CopyFields(src, (Component)map[src], map);
-				if (parent != null) root.transform.SetParent(parent, worldStays);
-				if (placed) { root.transform.position = pos; root.transform.rotation = rot; }
 				return (Object)map[original];
 			}
 			finally { Engine.Resume(); }

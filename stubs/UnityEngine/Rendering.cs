@@ -21,7 +21,6 @@ namespace UnityEngine
         public int renderQueue = -1;
         Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
         Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
-        Dictionary<string, float> m_Floats = new Dictionary<string, float>();
 
         public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
         public Material(Material source)
@@ -31,7 +30,6 @@ namespace UnityEngine
             name = source.name;
             m_Textures = new Dictionary<string, Texture>(source.m_Textures);
             m_Colors = new Dictionary<string, Color>(source.m_Colors);
-            m_Floats = new Dictionary<string, float>(source.m_Floats);
         }
 
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
@@ -41,9 +39,6 @@ namespace UnityEngine
         public Texture GetTexture(string name) { Texture t; return m_Textures.TryGetValue(name, out t) ? t : null; }
         public void SetColor(string name, Color value) { m_Colors[name] = value; }
         public Color GetColor(string name) { Color c; return m_Colors.TryGetValue(name, out c) ? c : Color.white; }
-        public void SetFloat(string name, float value) { m_Floats[name] = value; }
-        public float GetFloat(string name) { float f; return m_Floats.TryGetValue(name, out f) ? f : 0; }
-        public bool HasProperty(string name) { return m_Textures.ContainsKey(name) || m_Colors.ContainsKey(name) || m_Floats.ContainsKey(name) || name == "_Color" || name == "_MainTex"; }
     }
 
     public class Renderer : Component
@@ -51,19 +46,14 @@ namespace UnityEngine
         [SerializeField] bool m_Enabled = true;
         [SerializeField] Material[] m_Materials = new Material[1];
         bool m_Instanced;
-        public int sortingOrder, sortingLayerID;
-        public string sortingLayerName = "Default";
 
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-        public bool isVisible { get { return m_Enabled && gameObject.activeInHierarchy; } }
 
         public Material sharedMaterial
         {
             get { return m_Materials.Length > 0 ? m_Materials[0] : null; }
             set { if (m_Materials.Length == 0) m_Materials = new Material[1]; m_Materials[0] = value; }
         }
-
-        public Material[] sharedMaterials { get { return (Material[])m_Materials.Clone(); } set { m_Materials = (Material[])value.Clone(); m_Instanced = false; } }
 
         // Like Unity: the first use of material(s) gives this renderer its own copies.
         public Material[] materials
@@ -93,7 +83,6 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX, flipY;
         static Material s_Default;
 
         public SpriteRenderer()
@@ -123,11 +112,6 @@ namespace UnityEngine
         public Vector3[] vertices = new Vector3[0];
         public Vector2[] uv = new Vector2[0];
         public int[] triangles = new int[0];
-        public Color[] colors = new Color[0];
-        public int vertexCount { get { return vertices.Length; } }
-        public void Clear() { vertices = new Vector3[0]; uv = new Vector2[0]; triangles = new int[0]; colors = new Color[0]; }
-        public void RecalculateBounds() { }
-        public void RecalculateNormals() { }
     }
 
     public class MeshFilter : Component

@@ -6,8 +6,6 @@ namespace UnityEngine.SceneManagement
 		string m_Name;
 		internal Scene(string name) { m_Name = name; }
 		public string name { get { return m_Name; } }
-		public bool isLoaded { get { return !string.IsNullOrEmpty(m_Name); } }
-		public bool IsValid() { return isLoaded; }
 	}
 
 	public static class SceneManager

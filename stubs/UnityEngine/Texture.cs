@@ -1,11 +1,8 @@
 // Stands in for Unity's textures and sprites: sizes and a pixel buffer that painters read and write.
-using System;
-
 namespace UnityEngine
 {
-    public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, DXT1 = 10, DXT5 = 12, ETC_RGB4 = 34 }
-    public enum TextureWrapMode { Repeat, Clamp, Mirror, MirrorOnce }
-    public enum FilterMode { Point, Bilinear, Trilinear }
+    public enum TextureFormat { RGBA32 = 4 }
+    public enum TextureWrapMode { Repeat, Clamp }
     public enum SpriteMeshType { FullRect, Tight }
 
     public class Texture : Object
@@ -14,22 +11,18 @@ namespace UnityEngine
         public int width { get { return m_Width; } }
         public int height { get { return m_Height; } }
         public TextureWrapMode wrapMode;
-        public FilterMode filterMode = FilterMode.Bilinear;
-        public int anisoLevel = 1;
     }
 
     public class Texture2D : Texture
     {
         Color32[] m_Pixels;
         Color32 m_Fill;
-        public TextureFormat format = TextureFormat.RGBA32;
 
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
         public Texture2D(int width, int height, TextureFormat format, bool mipmap)
         {
             m_Width = width;
             m_Height = height;
-            this.format = format;
         }
 
         // A loaded image: the size comes from the PNG header; pixels are not decoded and read as opaque white.
@@ -75,10 +68,6 @@ namespace UnityEngine
         {
             if (x >= 0 && y >= 0 && x < m_Width && y < m_Height) Pixels[y * m_Width + x] = color;
         }
-        public Color GetPixelBilinear(float u, float v)
-        {
-            return GetPixel(Mathf.FloorToInt(u * m_Width), Mathf.FloorToInt(v * m_Height));
-        }
 
         public Color[] GetPixels() { return GetPixels(0, 0, m_Width, m_Height); }
         public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
@@ -94,12 +83,7 @@ namespace UnityEngine
             for (int j = 0; j < blockHeight; j++)
                 for (int i = 0; i < blockWidth; i++) SetPixel(x + i, y + j, colors[j * blockWidth + i]);
         }
-        public Color32[] GetPixels32() { return (Color32[])Pixels.Clone(); }
-        public void SetPixels32(Color32[] colors) { Array.Copy(colors, Pixels, Math.Min(colors.Length, Pixels.Length)); }
         public void Apply() { }
-        public void Apply(bool updateMipmaps) { }
-        public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
-        public bool Resize(int width, int height) { m_Width = width; m_Height = height; m_Pixels = null; return true; }
     }
 
     public class Sprite : Object
@@ -108,7 +92,6 @@ namespace UnityEngine
         Rect m_Rect;
         Vector2 m_Pivot;
         float m_PixelsPerUnit;
-        Vector4 m_Border;
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100, uint extrude = 0,
             SpriteMeshType meshType = SpriteMeshType.Tight, Vector4 border = default(Vector4))
@@ -118,17 +101,12 @@ namespace UnityEngine
             s.m_Rect = rect;
             s.m_Pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height);
             s.m_PixelsPerUnit = pixelsPerUnit;
-            s.m_Border = border;
             if (texture != null) s.name = texture.name;
             return s;
         }
 
         public Texture2D texture { get { return m_Texture; } }
         public Rect rect { get { return m_Rect; } }
-        public Rect textureRect { get { return m_Rect; } }
-        public Vector2 pivot { get { return m_Pivot; } }
-        public float pixelsPerUnit { get { return m_PixelsPerUnit; } }
-        public Vector4 border { get { return m_Border; } }
         public bool packed { get { return false; } }
 
         // Local bounds in units: the rect around the pivot.

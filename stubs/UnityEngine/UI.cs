@@ -6,22 +6,13 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine
 {
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
-
     public class Canvas : Behaviour
     {
-        public RenderMode renderMode;
-        public Camera worldCamera;
-        public float planeDistance = 100, scaleFactor = 1, referencePixelsPerUnit = 100;
-        public int sortingOrder;
-        public string sortingLayerName = "Default";
-        public bool overrideSorting;
     }
 
     public class CanvasGroup : Behaviour
     {
-        public float alpha = 1;
-        public bool interactable = true, blocksRaycasts = true, ignoreParentGroups;
+        public bool interactable = true, ignoreParentGroups;
     }
 }
 
@@ -30,25 +21,18 @@ namespace UnityEngine.UI
     public abstract class Graphic : UIBehaviour
     {
         public Color color = Color.white;
-        public Material material;
         public bool raycastTarget = true;
         public RectTransform rectTransform { get { return transform as RectTransform; } }
-        public Canvas canvas { get { return GetComponentInParent<Canvas>(); } }
         public virtual void SetNativeSize() { }
     }
 
     public abstract class MaskableGraphic : Graphic
     {
-        public bool maskable = true;
     }
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
         public Sprite sprite;
-        public Type type;
-        public float fillAmount = 1;
-        public bool preserveAspect, fillClockwise = true;
         Sprite m_OverrideSprite;
         public Sprite overrideSprite { get { return m_OverrideSprite != null ? m_OverrideSprite : sprite; } set { m_OverrideSprite = value; } }
         public override void SetNativeSize()
@@ -61,14 +45,11 @@ namespace UnityEngine.UI
     public class Text : MaskableGraphic
     {
         public string text = "";
-        public int fontSize = 14;
     }
 
     public class Selectable : UIBehaviour
     {
         public bool interactable = true;
-        public Graphic targetGraphic;
-        public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
         public virtual bool IsInteractable()
         {
             if (!interactable) return false;
@@ -147,13 +128,5 @@ namespace UnityEngine.UI
             foreach (Toggle t in m_Toggles.ToArray()) if (t != toggle) t.isOn = false;
         }
         public bool AnyTogglesOn() { return m_Toggles.Exists(t => t.isOn); }
-        public IEnumerable<Toggle> ActiveToggles() { return m_Toggles.FindAll(t => t.isOn); }
-        public void SetAllTogglesOff()
-        {
-            bool old = allowSwitchOff;
-            allowSwitchOff = true;
-            foreach (Toggle t in m_Toggles.ToArray()) t.isOn = false;
-            allowSwitchOff = old;
-        }
     }
 }

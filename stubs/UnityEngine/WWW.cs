@@ -1,7 +1,6 @@
 // Stands in for Unity's WWW: reads file:// urls synchronously; can be yielded like Unity's.
 using System;
 using System.IO;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -21,13 +20,9 @@ namespace UnityEngine
         }
 
         public override bool keepWaiting { get { return false; } }
-        public string url { get { return m_Url; } }
         public bool isDone { get { return true; } }
-        public float progress { get { return 1; } }
         public string error { get { return m_Error; } }
         public byte[] bytes { get { return m_Bytes ?? new byte[0]; } }
-        public int bytesDownloaded { get { return bytes.Length; } }
-        public string text { get { return Encoding.UTF8.GetString(bytes); } }
 
         // A new texture on each call, sized from the PNG header and named after the file under StreamingAssets.
         public Texture2D texture
@@ -42,7 +37,6 @@ namespace UnityEngine
         }
         public Texture2D textureNonReadable { get { return texture; } }
 
-        public void LoadImageIntoTexture(Texture2D tex) { tex.LoadImage(bytes); }
         public void Dispose() { }
     }
 }

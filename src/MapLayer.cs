@@ -4,7 +4,8 @@ using DG.Tweening;
 
 /// <summary>
 /// A scrolling layer of the map. MoveTo tweens it to a local position; while dragEnable is set, a
-/// drag on it scrolls it sideways, no further than its sprites still cover the camera's view.
+/// drag on it scrolls it sideways, no further than its sprites still cover the view of the
+/// SpriteMapViewport beside it.
 /// </summary>
 public class MapLayer : MonoBehaviour, IBeginDragHandler, IDragHandler
 {
@@ -51,11 +52,10 @@ public class MapLayer : MonoBehaviour, IBeginDragHandler, IDragHandler
 
         // The left edge of the sprites may not come past the left edge of the view, nor the right
         // edge past the right one; a layer already out of bounds may still come back in.
-        float halfView = cam.orthographicSize * cam.aspect;
-        float camX = cam.transform.position.x;
+        Rect view = GetComponent<SpriteMapViewport>().viewPort;
         if (minX <= maxX)
         {
-            dx = Mathf.Clamp(dx, Mathf.Min(camX + halfView - maxX, 0f), Mathf.Max(camX - halfView - minX, 0f));
+            dx = Mathf.Clamp(dx, Mathf.Min(view.x + view.width - maxX, 0f), Mathf.Max(view.x - minX, 0f));
         }
 
         transform.position += new Vector3(dx, 0f, 0f);

@@ -1,4 +1,8 @@
-// Stands in for Unity's textures and sprites: sizes and a pixel buffer that painters read and write.
+// Stands in for Unity's textures and sprites: sizes and a pixel buffer that painters read and write;
+// a loaded PNG's pixels are decoded for real.
+using System;
+using StbImageSharp;
+
 namespace UnityEngine
 {
     public enum TextureFormat { RGBA32 = 4 }
@@ -16,7 +20,6 @@ namespace UnityEngine
     public class Texture2D : Texture
     {
         Color32[] m_Pixels;
-        Color32 m_Fill;
 
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
         public Texture2D(int width, int height, TextureFormat format, bool mipmap)
@@ -25,7 +28,7 @@ namespace UnityEngine
             m_Height = height;
         }
 
-        // A loaded image: the size comes from the PNG header; pixels are not decoded and read as opaque white.
+        // A loaded image: its pixels decoded from the PNG.
         internal static Texture2D FromImage(byte[] data, string name)
         {
             Texture2D t = new Texture2D(8, 8);
@@ -34,13 +37,29 @@ namespace UnityEngine
             return t;
         }
 
+        // Decodes the PNG with StbImageSharp; its rows run top-down, Unity's y = 0 is the bottom row.
         public bool LoadImage(byte[] data)
         {
-            if (data == null || data.Length < 24 || data[0] != 0x89 || data[1] != (byte)'P') return false;
-            m_Width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
-            m_Height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
-            m_Pixels = null;
-            m_Fill = new Color32(255, 255, 255, 255);
+            ImageResult image;
+            try
+            {
+                image = ImageResult.FromMemory(data, ColorComponents.RedGreenBlueAlpha);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+            m_Width = image.Width;
+            m_Height = image.Height;
+            m_Pixels = new Color32[m_Width * m_Height];
+            for (int y = 0; y < m_Height; y++)
+            {
+                for (int x = 0; x < m_Width; x++)
+                {
+                    int i = ((m_Height - 1 - y) * m_Width + x) * 4;
+                    m_Pixels[y * m_Width + x] = new Color32(image.Data[i], image.Data[i + 1], image.Data[i + 2], image.Data[i + 3]);
+                }
+            }
             return true;
         }
 
@@ -51,7 +70,6 @@ namespace UnityEngine
                 if (m_Pixels == null || m_Pixels.Length != m_Width * m_Height)
                 {
                     m_Pixels = new Color32[m_Width * m_Height];
-                    if (m_Fill.a != 0) for (int i = 0; i < m_Pixels.Length; i++) m_Pixels[i] = m_Fill;
                 }
                 return m_Pixels;
             }

@@ -70,6 +70,7 @@ public abstract class GamePageManager : BasePageManager
 				{
 					if (result)
 					{
+						AudioManager.Instance.StopAllCoroutines();
 						Loading loading = Instantiate(Resources.Load<Loading>("Loading"));
 						loading.nextScene = "MapPage";
 					}

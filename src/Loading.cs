@@ -44,7 +44,10 @@ public class Loading : MonoBehaviour
 				yield return null;
 			}
 		}
-		current = null;
+		if (current == this)
+		{
+			current = null;
+		}
 		Destroy(gameObject);
 		m_onRemoved();
 	}

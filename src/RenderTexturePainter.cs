@@ -10,7 +10,7 @@ public class RenderTexturePainter : MonoBehaviour
     public Texture2D sourceTexture;
     public bool isErase;
     /// <summary>
-    /// While set, every stroke shows the whole source at once.
+    /// While set, the canvas starts with the whole source shown (Init).
     /// </summary>
     public bool isShowSource;
 
@@ -92,11 +92,6 @@ public class RenderTexturePainter : MonoBehaviour
             {
                 return;
             }
-        }
-        if (isShowSource)
-        {
-            ShowScribbleComplete();
-            return;
         }
         Vector3 local = transform.InverseTransformPoint(Camera.main.ScreenToWorldPoint(screenPos));
         Vector2 pixel = new Vector2(local.x * 100f + m_Canvas.width * 0.5f, local.y * 100f + m_Canvas.height * 0.5f);

@@ -21,9 +21,15 @@ public class ToolIconButton : MonoBehaviour, IPointerClickHandler
 
     /// <summary>
     /// Callers may set lockType between Instantiate and Start, so the lock image follows it here.
+    /// An icon built after its purchase (the page unlocks the icons once) unlocks itself.
     /// </summary>
     void Start()
     {
+        if ((lockType == LockType.Content && UnlockManager.instance.GetUnlockAllContent())
+            || (lockType == LockType.Level && UnlockManager.instance.GetUnlockAllLevel()))
+        {
+            lockType = LockType.None;
+        }
         ShowLock();
     }
 

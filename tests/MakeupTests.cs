@@ -144,6 +144,22 @@ public class MakeupTests : PlayerTest
 	}
 
 	[Fact]
+	public void BrowStrokePaintsOnlyWhereItGoes()
+	{
+		BodyPart p = Open("Makeup", 3);
+		MakeupTool brush = MakeupManager.Instance.uiController.browTool;
+		Do("tap BrowMenu;tap Brow_2;wait 0.8");
+		Texture2D source = brush.sourceTex;
+		source.SetPixels(Enumerable.Repeat(Color.black, source.width * source.height).ToArray());
+		Engine.Drag(brush.gameObject, new Vector3(3, -3, 0));
+		Do("wait 0.4");
+		Assert.Equal(0, Canvas(p.brow).GetPixels().Count(c => c == Color.black));
+		Engine.Drag(brush.gameObject, p.brow.transform.position);
+		Assert.InRange(Canvas(p.brow).GetPixels().Count(c => c == Color.black), 1, source.width * source.height - 1);
+		Clean("Couldn't open");
+	}
+
+	[Fact]
 	public void LipstickFollowsTheMouthMeshEveryFrame()
 	{
 		BodyPart p = Open("Makeup", 3);

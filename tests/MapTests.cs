@@ -160,6 +160,9 @@ public class MapTests : PlayerTest
 		Do("key escape;wait 0.6;tap BtnYes;wait 1");
 		Assert.Equal(1, Count("scene MapPage"));
 		Assert.Empty(UnityEngine.Object.FindObjectsOfType<BackMapAlertPopController>());
+		// The comic's pending voices stay behind.
+		Do("wait 12");
+		Assert.Equal(0, Count("sound Comic1/4"));
 		Clean();
 	}
 }

@@ -24,6 +24,17 @@ public class PageTests : PlayerTest
 	}
 
 	[Fact]
+	public void MenuTappedUnderTheMapsLoadingScreenStillLetsTheNextPageStart()
+	{
+		Start("Comic1Page");
+		Do("wait 4.2;tap BtnSkip;wait 0.7;tap Menu0;wait 20");
+		Assert.Equal(1, Count("scene DecoraParty"));
+		Assert.Null(Loading.current);
+		Assert.Null(GameObject.Find("Loading(Clone)"));
+		Clean();
+	}
+
+	[Fact]
 	public void EscapeWaitsForTheLoadingScreen()
 	{
 		Start("MapPage");

@@ -113,6 +113,15 @@ public class PartyTests : PlayerTest
 		Assert.Equal(ui.secondContent, ui.carpetIcons.parent);
 		Assert.Null(GameObject.Find("Canvas/IapPopUp(Clone)"));
 		Clean();
+
+		// Colour icons built after the purchase come unlocked.
+		PlayerPrefs.SetInt("UnlockMapLevel", 4);
+		PlayerPrefs.Save();
+		Start("Facepaint");
+		Do("wait 8;tap Design1Menu;tap Design1_2;wait 1;tap Facepaint_1_c_Icons/3;wait 0.8");
+		Assert.Null(GameObject.Find("Canvas/IapPopUp(Clone)"));
+		Assert.True(FacepaintManager.Instance.uiController.paint1Tool.gameObject.activeSelf);
+		Clean("Couldn't open");
 	}
 
 	[Fact]

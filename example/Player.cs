@@ -1,5 +1,6 @@
 // The player: plays the host of the game. It registers the scene and prefab builders, loads the
-// launch scene and runs typed commands, one a line, from standard input or a file.
+// launch scene (or, after --components, the Components scene) and runs typed commands, one a line,
+// from standard input or a file.
 // A scene is added with one file in example/Scenes: a static `void Build()` marked [Scene("Name")]
 // (a prefab: a static `GameObject Build()` marked [Prefab("path")]); Setup finds them.
 using System;
@@ -36,8 +37,10 @@ public static class Player
 	public static int Main(string[] args)
 	{
 		Setup();
-		SceneManager.LoadScene(LaunchScene);
-		using (TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In)
+		// --components starts at the Components scene, the reusable pieces' example.
+		int first = args.Length > 0 && args[0] == "--components" ? 1 : 0;
+		SceneManager.LoadScene(first == 1 ? "Components" : LaunchScene);
+		using (TextReader input = args.Length > first ? new StreamReader(args[first]) : Console.In)
 			Run(input);
 		return 0;
 	}

@@ -1,6 +1,9 @@
 // Components: the first commit's reusable pieces that no game scene holds, set up as a scene
-// would: a foam sponge over a zone of ten points, a scribble pen over two painters, a dialog
-// bubble voiced by AnimationAudios. (BlockLayer needs no scene object: pages call its statics.)
+// would: a foam sponge over a zone of ten points, a scribble pen over two painters (both telling
+// their progress and completion in the log), a dialog bubble voiced by AnimationAudios, and two
+// buttons that show the BlockLayer prefab and remove it a second later (no page calls its statics).
+// `dotnet run --project example -- --components` starts here.
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -20,10 +23,15 @@ public static class ComponentsScene
 		foam.addFoamCompleteRate = 0.75f;
 		foam.addFoamSoundPath = "Effect/foam_add";
 		foam.removeFoamSoundPath = "Effect/foam_remove";
+		foam.onProgress = p => Debug.Log("foam progress " + p.ToString("0.00", CultureInfo.InvariantCulture));
+		foam.onComplete = () => Debug.Log("foam complete");
 
 		// Scribble: two 3x1 painters at the origin; the first checks x = -1..0, the second -1..2.
 		SpriteScribbleTool pen = Tool<SpriteScribbleTool>("ScribbleTool", -3, 0);
 		pen.painters = new RenderTexturePainter[] { Painter("PainterA", 0), Painter("PainterB", 2) };
+		pen.dragingToolSoundPath = "Effect/scribble";
+		pen.onProgress = p => Debug.Log("scribble progress " + p.ToString("0.00", CultureInfo.InvariantCulture));
+		pen.onComplete = () => Debug.Log("scribble complete");
 
 		// The dialog text: a bubble with its text, two voice clips of a second each.
 		RectTransform canvas = Kit.Canvas();
@@ -33,6 +41,10 @@ public static class ComponentsScene
 		dialog.words = new string[] { "Hello!", "Let's play." };
 		dialog.textDialog = Kit.Image(Kit.Make("Bubble", voice.transform).transform, "bubble").transform;
 		Kit.Add<Text>("Text", dialog.textDialog);
+
+		// The block layer: shown by one button, removed a second later by the other.
+		Kit.Image(Kit.OnClick(Kit.At(Kit.Make("BtnShowBlock", canvas).transform, -300, -300), () => BlockLayer.Show()), "btn_show_block");
+		Kit.Image(Kit.OnClick(Kit.At(Kit.Make("BtnRemoveBlock", canvas).transform, 300, -300), () => BlockLayer.Remove(1)), "btn_remove_block");
 	}
 
 	[Prefab("Components/Foam")]

@@ -8,8 +8,7 @@ namespace UnityEngine
         // The last state played and the last trigger set, for the host and tests to read.
         public string state, trigger;
 
-        public void Play(string stateName) { Play(stateName, -1, float.NegativeInfinity); }
-        public void Play(string stateName, int layer, float normalizedTime) { state = stateName; }
+        public void Play(string stateName) { state = stateName; }
         public void SetTrigger(string name) { trigger = name; }
     }
 

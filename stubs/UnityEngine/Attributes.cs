@@ -8,11 +8,11 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
 	public class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header) { } }
 	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-	public class SpaceAttribute : PropertyAttribute { public SpaceAttribute() { } }
+	public class SpaceAttribute : PropertyAttribute { }
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class RangeAttribute : PropertyAttribute { public RangeAttribute(float min, float max) { } }
 	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class MultilineAttribute : PropertyAttribute { public MultilineAttribute() { } }
+	public sealed class MultilineAttribute : PropertyAttribute { }
 	[AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }

@@ -6,7 +6,6 @@ namespace UnityEngine
     public class AudioClip : Object
     {
         public float length = 1;
-        public AudioClip() { }
         public AudioClip(string name) { this.name = name; }
     }
 

@@ -20,7 +20,7 @@ namespace UnityEngine
         {
             Input.mousePosition = pos;
             Input.SetMouse(0, true);
-            PointerEventData e = new PointerEventData(null)
+            PointerEventData e = new PointerEventData()
             {
                 position = pos, eligibleForClick = true
             };

@@ -1,4 +1,4 @@
-// Stands in for Unity's UnityEngine.EventSystems: handler interfaces, event data, ExecuteEvents, EventSystem.
+// Stands in for Unity's UnityEngine.EventSystems: handler interfaces, event data, ExecuteEvents.
 using System;
 using System.Collections.Generic;
 
@@ -19,16 +19,12 @@ namespace UnityEngine.EventSystems
 
     public class BaseEventData
     {
-        public BaseEventData(EventSystem eventSystem) { }
     }
 
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left }
         public Vector2 position, delta;
-        public InputButton button;
         public bool dragging, eligibleForClick;
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
     }
 
     public static class ExecuteEvents
@@ -77,9 +73,5 @@ namespace UnityEngine.EventSystems
             if (go != null) Execute(go, eventData, functor);
             return go;
         }
-    }
-
-    public class EventSystem : UIBehaviour
-    {
     }
 }

@@ -29,7 +29,6 @@ namespace UnityEngine
 
 		public Transform transform { get { return m_Transform; } }
 		public string tag { get { return m_Tag; } set { m_Tag = value ?? "Untagged"; } }
-		public int layer { get; set; }
 		public bool CompareTag(string tag) { return m_Tag == tag; }
 
 		// ---- activation ----
@@ -114,13 +113,6 @@ namespace UnityEngine
 			foreach (Transform child in m_Transform.m_Children)
 				if (includeInactive || child.m_GameObject.m_Active) child.m_GameObject.Collect(type, r, true, includeInactive);
 		}
-		public T[] GetComponentsInParent<T>(bool includeInactive = false)
-		{
-			List<Component> r = new List<Component>();
-			for (Transform t = m_Transform; t != null; t = t.m_Parent)
-				t.m_GameObject.Collect(typeof(T), r, false, false);
-			return Cast<T>(r.ToArray());
-		}
 		static T[] Cast<T>(Component[] a)
 		{
 			T[] r = new T[a.Length];
@@ -158,15 +150,9 @@ namespace UnityEngine
 		}
 		public static GameObject FindGameObjectWithTag(string tag)
 		{
-			GameObject[] all = FindGameObjectsWithTag(tag);
-			return all.Length > 0 ? all[0] : null;
-		}
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> r = new List<GameObject>();
 			foreach (GameObject go in Engine.SceneObjects())
-				if (go.m_Tag == tag && go.activeInHierarchy) r.Add(go);
-			return r.ToArray();
+				if (go.m_Tag == tag && go.activeInHierarchy) return go;
+			return null;
 		}
 	}
 }

@@ -51,28 +51,20 @@ namespace UnityEngine
 		}
 
 		// ---- finding ----
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static Object FindObjectOfType(Type type)
+		public static T FindObjectOfType<T>() where T : Object
 		{
-			Object[] all = FindObjectsOfType(type);
+			T[] all = FindObjectsOfType<T>();
 			return all.Length > 0 ? all[0] : null;
 		}
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
-			Object[] all = FindObjectsOfType(typeof(T));
-			T[] r = new T[all.Length];
-			for (int i = 0; i < r.Length; i++) r[i] = (T)all[i];
-			return r;
-		}
-		public static Object[] FindObjectsOfType(Type type)
-		{
-			List<Object> r = new List<Object>();
+			List<T> r = new List<T>();
 			foreach (GameObject go in Engine.SceneObjects())
 			{
 				if (!go.activeInHierarchy) continue;
-				if (type.IsInstanceOfType(go)) r.Add(go);
+				if (go is T) r.Add(go as T);
 				foreach (Component c in go.m_Components)
-					if (type.IsInstanceOfType(c)) r.Add(c);
+					if (c is T) r.Add(c as T);
 			}
 			return r.ToArray();
 		}
@@ -84,17 +76,7 @@ namespace UnityEngine
 		static Object Clone(Object original)
 		{
 			if (!Alive(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-			GameObject srcGo = original as GameObject;
-			if ((object)srcGo == null && original is Component) srcGo = ((Component)original).gameObject;
-			if ((object)srcGo == null)
-			{
-				// plain assets (materials, textures...): a shallow copy with a fresh id
-				Object copy = (Object)RuntimeHelpers.GetUninitializedObject(original.GetType());
-				foreach (FieldInfo f in AllFields(original.GetType(), typeof(object))) f.SetValue(copy, f.GetValue(original));
-				copy.m_Id = --s_NextId;
-				copy.name = original.name + "(Clone)";
-				return copy;
-			}
+			GameObject srcGo = original as GameObject ?? ((Component)original).gameObject;
 			Engine.Suspend();
 			try
 			{
@@ -113,7 +95,6 @@ namespace UnityEngine
 			GameObject go = new GameObject(src.name, src.transform is RectTransform);
 			map[src] = go;
 			go.tag = src.tag;
-			go.layer = src.layer;
 			go.m_Active = src.m_Active;
 			go.m_Transform.CopyLocal(src.m_Transform);
 			map[src.m_Transform] = go.m_Transform;

@@ -18,16 +18,13 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
-        public Vector2 offset;
-
-        protected Vector3 Center { get { Vector3 s = transform.lossyScale; return transform.position + new Vector3(offset.x * s.x, offset.y * s.y, 0); } }
         protected Vector2 Scale { get { Vector3 s = transform.lossyScale; return new Vector2(Mathf.Abs(s.x), Mathf.Abs(s.y)); } }
         protected virtual Vector2 Size { get { return Vector2.zero; } }
 
         // Axis-aligned, from the transform's position and lossy scale (rotation ignored).
         public Bounds bounds
         {
-            get { Vector2 s = Size, k = Scale; return new Bounds(Center, new Vector3(s.x * k.x, s.y * k.y, 0)); }
+            get { Vector2 s = Size, k = Scale; return new Bounds(transform.position, new Vector3(s.x * k.x, s.y * k.y, 0)); }
         }
 
         public virtual bool OverlapPoint(Vector2 point)
@@ -45,20 +42,18 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        public const int DefaultRaycastLayers = -5;
-
         // Enabled colliders on active objects containing the point, lowest z first (as Unity sorts them).
-        public static Collider2D[] OverlapPointAll(Vector2 point, int layerMask = DefaultRaycastLayers)
+        public static Collider2D[] OverlapPointAll(Vector2 point)
         {
             List<Collider2D> hits = new List<Collider2D>();
             foreach (Collider2D c in Object.FindObjectsOfType<Collider2D>())
-                if (c.isActiveAndEnabled && (layerMask & (1 << c.gameObject.layer)) != 0 && c.OverlapPoint(point)) hits.Add(c);
+                if (c.isActiveAndEnabled && c.OverlapPoint(point)) hits.Add(c);
             return hits.OrderBy(c => c.transform.position.z).ToArray();
         }
 
-        public static Collider2D OverlapPoint(Vector2 point, int layerMask = DefaultRaycastLayers)
+        public static Collider2D OverlapPoint(Vector2 point)
         {
-            Collider2D[] hits = OverlapPointAll(point, layerMask);
+            Collider2D[] hits = OverlapPointAll(point);
             return hits.Length > 0 ? hits[0] : null;
         }
     }

@@ -18,7 +18,6 @@ namespace UnityEngine
     public class Material : Object
     {
         public Shader shader;
-        public int renderQueue = -1;
         Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
         Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
 
@@ -26,7 +25,6 @@ namespace UnityEngine
         public Material(Material source)
         {
             shader = source.shader;
-            renderQueue = source.renderQueue;
             name = source.name;
             m_Textures = new Dictionary<string, Texture>(source.m_Textures);
             m_Colors = new Dictionary<string, Color>(source.m_Colors);

@@ -7,13 +7,12 @@ namespace UnityEngine
 
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
-		public static float timeScale = 1;
 		public static int frameCount { get; private set; }
 
 		internal static void Advance(float frame)
 		{
 			frameCount++;
-			deltaTime = frame * timeScale;
+			deltaTime = frame;
 			s_Time += deltaTime;
 			time = (float)s_Time;
 		}
@@ -23,7 +22,6 @@ namespace UnityEngine
 			s_Time = 0;
 			time = deltaTime = 0;
 			frameCount = 0;
-			timeScale = 1;
 		}
 	}
 }

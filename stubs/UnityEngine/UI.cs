@@ -1,4 +1,4 @@
-// Stands in for Unity's uGUI (UnityEngine.UI) and Canvas/CanvasGroup: state only, no drawing.
+// Stands in for Unity's uGUI (UnityEngine.UI) and Canvas: state only, no drawing.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -9,11 +9,6 @@ namespace UnityEngine
     public class Canvas : Behaviour
     {
     }
-
-    public class CanvasGroup : Behaviour
-    {
-        public bool interactable = true, ignoreParentGroups;
-    }
 }
 
 namespace UnityEngine.UI
@@ -23,7 +18,6 @@ namespace UnityEngine.UI
         public Color color = Color.white;
         public bool raycastTarget = true;
         public RectTransform rectTransform { get { return transform as RectTransform; } }
-        public virtual void SetNativeSize() { }
     }
 
     public abstract class MaskableGraphic : Graphic
@@ -35,7 +29,7 @@ namespace UnityEngine.UI
         public Sprite sprite;
         Sprite m_OverrideSprite;
         public Sprite overrideSprite { get { return m_OverrideSprite != null ? m_OverrideSprite : sprite; } set { m_OverrideSprite = value; } }
-        public override void SetNativeSize()
+        public void SetNativeSize()
         {
             Sprite s = overrideSprite;
             if (s != null && rectTransform != null) rectTransform.sizeDelta = s.rect.size;
@@ -50,16 +44,6 @@ namespace UnityEngine.UI
     public class Selectable : UIBehaviour
     {
         public bool interactable = true;
-        public virtual bool IsInteractable()
-        {
-            if (!interactable) return false;
-            foreach (CanvasGroup g in GetComponentsInParent<CanvasGroup>())
-            {
-                if (!g.interactable) return false;
-                if (g.ignoreParentGroups) break;
-            }
-            return true;
-        }
     }
 
     public class Button : Selectable, IPointerClickHandler
@@ -69,7 +53,7 @@ namespace UnityEngine.UI
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (eventData.button == PointerEventData.InputButton.Left && IsActive() && IsInteractable()) onClick.Invoke();
+            if (IsActive() && interactable) onClick.Invoke();
         }
     }
 
@@ -112,7 +96,7 @@ namespace UnityEngine.UI
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (eventData.button == PointerEventData.InputButton.Left && IsActive() && IsInteractable()) isOn = !isOn;
+            if (IsActive() && interactable) isOn = !isOn;
         }
     }
 

@@ -8,20 +8,20 @@ using System.Collections.Generic;
 /// </summary>
 public class AudioManager : MonoBehaviour
 {
-	private static AudioManager s_instance;
+	private static AudioManager m_instance;
 
 	public static AudioManager Instance
 	{
 		get
 		{
-			if (s_instance == null)
+			if (m_instance == null)
 			{
 				GameObject go = new GameObject("AudioManager");
 				DontDestroyOnLoad(go);
-				s_instance = go.AddComponent<AudioManager>();
-				s_instance.m_effectSource = go.AddComponent<AudioSource>();
+				m_instance = go.AddComponent<AudioManager>();
+				m_instance.m_effectSource = go.AddComponent<AudioSource>();
 			}
-			return s_instance;
+			return m_instance;
 		}
 	}
 

@@ -17,7 +17,7 @@ namespace Stars
         private BodyPart m_Part;
         private BodyPart m_SavePart;
 
-        private const float k_HeadZoom = 2f;
+        private const float HEAD_ZOOM = 2f;
 
         public void Init()
         {
@@ -47,17 +47,17 @@ namespace Stars
 
         public void ChangeHeadwear(string i)
         {
-            Wear("headwear", i, m_Part.headwear, k_HeadZoom);
+            Wear("headwear", i, m_Part.headwear, HEAD_ZOOM);
         }
 
         public void ChangeNecklace(string i)
         {
-            Wear("necklace", i, m_Part.necklace, k_HeadZoom);
+            Wear("necklace", i, m_Part.necklace, HEAD_ZOOM);
         }
 
         public void ChangeEarring(string i)
         {
-            Wear("earring", i, m_Part.earring, k_HeadZoom);
+            Wear("earring", i, m_Part.earring, HEAD_ZOOM);
         }
 
         public void ChangeCloth(string i)

@@ -16,19 +16,19 @@ public class GameManager : MonoBehaviour
 		public string pendant;
 	}
 
-	private static GameManager s_instance;
+	private static GameManager m_instance;
 
 	public static GameManager Instance
 	{
 		get
 		{
-			if (s_instance == null)
+			if (m_instance == null)
 			{
 				GameObject go = new GameObject("GameManager");
 				DontDestroyOnLoad(go);
-				s_instance = go.AddComponent<GameManager>();
+				m_instance = go.AddComponent<GameManager>();
 			}
-			return s_instance;
+			return m_instance;
 		}
 	}
 

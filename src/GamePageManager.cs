@@ -9,8 +9,8 @@ public abstract class GamePageManager : BasePageManager
 	public static GamePageManager gamePageInstance;
 
 	// Map menu order: a scene opens once the map level reaches its place in this list.
-	static readonly string[] s_sceneOrder = { "DecoraParty", "FanDiy", "Makeup", "Facepaint", "Dressup", "PartyPage" };
-	static readonly string[] s_praiseSounds = { "Effect/2 - Great", "Effect/6 - Great job", "Effect/7 - Great job 2" };
+	static readonly string[] m_sceneOrder = { "DecoraParty", "FanDiy", "Makeup", "Facepaint", "Dressup", "PartyPage" };
+	static readonly string[] m_praiseSounds = { "Effect/2 - Great", "Effect/6 - Great job", "Effect/7 - Great job 2" };
 
 	private bool m_contentUnlocked;
 	private bool m_levelsUnlocked;
@@ -23,7 +23,7 @@ public abstract class GamePageManager : BasePageManager
 
 	public void PlayRandomSound()
 	{
-		AudioManager.Instance.PlaySoundEffect(s_praiseSounds[UnityEngine.Random.Range(0, s_praiseSounds.Length)]);
+		AudioManager.Instance.PlaySoundEffect(m_praiseSounds[UnityEngine.Random.Range(0, m_praiseSounds.Length)]);
 	}
 
 	/// <summary>
@@ -32,7 +32,7 @@ public abstract class GamePageManager : BasePageManager
 	/// </summary>
 	public void ShowSceneLock(string scene, Action callBack)
 	{
-		int level = Array.IndexOf(s_sceneOrder, scene) + 1;
+		int level = Array.IndexOf(m_sceneOrder, scene) + 1;
 		if (UnlockManager.instance.GetUnlockMapLevel() >= level || UnlockManager.instance.GetUnlockAllLevel())
 		{
 			callBack();

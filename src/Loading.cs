@@ -15,10 +15,10 @@ public class Loading : MonoBehaviour
 	public string nextScene;
 	public float delay = 0.5f;
 	// When false the screen goes as soon as the page is ready; when true it shows at least
-	// k_MinShowTime after the scene load.
+	// MIN_SHOW_TIME after the scene load.
 	public bool showLoadingAlways = true;
 
-	const float k_MinShowTime = 1f;
+	const float MIN_SHOW_TIME = 1f;
 
 	private Action m_onRemoved;
 
@@ -39,7 +39,7 @@ public class Loading : MonoBehaviour
 		}
 		if (showLoadingAlways)
 		{
-			while (Time.time < loadTime + k_MinShowTime)
+			while (Time.time < loadTime + MIN_SHOW_TIME)
 			{
 				yield return null;
 			}

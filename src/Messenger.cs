@@ -6,19 +6,19 @@ using System.Collections.Generic;
 /// </summary>
 public static class Messenger
 {
-	private static Dictionary<string, Action> s_events = new Dictionary<string, Action>();
+	private static Dictionary<string, Action> m_events = new Dictionary<string, Action>();
 
 	public static void AddListener(string eventName, Action listener)
 	{
 		Action current;
-		s_events.TryGetValue(eventName, out current);
-		s_events[eventName] = current + listener;
+		m_events.TryGetValue(eventName, out current);
+		m_events[eventName] = current + listener;
 	}
 
 	public static void DispatchEvent(string eventName)
 	{
 		Action listeners;
-		if (s_events.TryGetValue(eventName, out listeners) && listeners != null)
+		if (m_events.TryGetValue(eventName, out listeners) && listeners != null)
 		{
 			listeners();
 		}

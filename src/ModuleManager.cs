@@ -3,17 +3,17 @@
 /// </summary>
 public class ModuleManager
 {
-	private static ModuleManager s_instance;
+	private static ModuleManager m_instance;
 
 	public static ModuleManager Instance
 	{
 		get
 		{
-			if (s_instance == null)
+			if (m_instance == null)
 			{
-				s_instance = new ModuleManager();
+				m_instance = new ModuleManager();
 			}
-			return s_instance;
+			return m_instance;
 		}
 	}
 

@@ -2,17 +2,17 @@ using UnityEngine;
 
 public class PluginManager
 {
-	private static PluginManager s_instance;
+	private static PluginManager m_instance;
 
 	public static PluginManager Instance
 	{
 		get
 		{
-			if (s_instance == null)
+			if (m_instance == null)
 			{
-				s_instance = new PluginManager();
+				m_instance = new PluginManager();
 			}
-			return s_instance;
+			return m_instance;
 		}
 	}
 

@@ -15,7 +15,7 @@ public class RenderTexturePainter : MonoBehaviour
     public bool isShowSource;
 
     // Brush radius in canvas pixels.
-    const float k_BrushSize = 25f;
+    const float BRUSH_SIZE = 25f;
 
     /// <summary>
     /// Serialized so that a copy of the object (Instantiate) keeps the painting.
@@ -96,7 +96,7 @@ public class RenderTexturePainter : MonoBehaviour
         Vector3 local = transform.InverseTransformPoint(Camera.main.ScreenToWorldPoint(screenPos));
         Vector2 pixel = new Vector2(local.x * 100f + m_Canvas.width * 0.5f, local.y * 100f + m_Canvas.height * 0.5f);
         Vector2 from = m_HasLast ? m_LastPixel : pixel;
-        int count = Mathf.CeilToInt(Vector2.Distance(from, pixel) / (k_BrushSize * 0.5f));
+        int count = Mathf.CeilToInt(Vector2.Distance(from, pixel) / (BRUSH_SIZE * 0.5f));
         for (int i = 0; i <= count; i++)
         {
             Stamp(count == 0 ? pixel : Vector2.Lerp(from, pixel, i / (float)count));
@@ -108,7 +108,7 @@ public class RenderTexturePainter : MonoBehaviour
 
     void Stamp(Vector2 center)
     {
-        int r = Mathf.CeilToInt(k_BrushSize);
+        int r = Mathf.CeilToInt(BRUSH_SIZE);
         int x0 = Mathf.Max(0, (int)center.x - r), x1 = Mathf.Min(m_Canvas.width - 1, (int)center.x + r);
         int y0 = Mathf.Max(0, (int)center.y - r), y1 = Mathf.Min(m_Canvas.height - 1, (int)center.y + r);
         for (int x = x0; x <= x1; x++)
@@ -116,7 +116,7 @@ public class RenderTexturePainter : MonoBehaviour
             for (int y = y0; y <= y1; y++)
             {
                 float dx = x - center.x, dy = y - center.y;
-                if (dx * dx + dy * dy <= k_BrushSize * k_BrushSize)
+                if (dx * dx + dy * dy <= BRUSH_SIZE * BRUSH_SIZE)
                 {
                     m_Canvas.SetPixel(x, y, isErase || !sourceTexture ? Color.clear : SourcePixel(x, y));
                 }

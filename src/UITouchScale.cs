@@ -7,7 +7,7 @@ using DG.Tweening;
 /// </summary>
 public class UITouchScale : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 {
-	const float k_PressScale = 0.9f;
+	const float PRESS_SCALE = 0.9f;
 
 	private Vector3 m_scale;
 
@@ -18,7 +18,7 @@ public class UITouchScale : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
 
 	public void OnPointerDown(PointerEventData eventData)
 	{
-		transform.DOScale(m_scale * k_PressScale, 0.1f);
+		transform.DOScale(m_scale * PRESS_SCALE, 0.1f);
 	}
 
 	public void OnPointerUp(PointerEventData eventData)

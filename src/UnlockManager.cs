@@ -14,17 +14,17 @@ public class UnlockManager
 	public static string no_ads = "no_ads";
 	public static string downloadLink = string.Empty;
 
-	private static UnlockManager s_instance;
+	private static UnlockManager m_instance;
 
 	public static UnlockManager instance
 	{
 		get
 		{
-			if (s_instance == null)
+			if (m_instance == null)
 			{
-				s_instance = new UnlockManager();
+				m_instance = new UnlockManager();
 			}
-			return s_instance;
+			return m_instance;
 		}
 	}
 

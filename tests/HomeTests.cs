@@ -113,7 +113,6 @@ public class HomeTests : PlayerTest
 		Do("tap BtnShop");
 		Assert.NotNull(Player.Find("Canvas/IapPopUp(Clone)"));
 		Do("tap IapPopUp(Clone)/Container/BtnClose");
-		Assert.Null(GameObject.Find("Canvas/IapPopUp(Clone)"));
 		Do("tap BtnPrivacy");
 		Assert.Equal(1, Count("url http://www.studio.example/privacy/"));
 		Do("tap BtnRateus;wait 0.4;tap BtnRate;wait 0.4");

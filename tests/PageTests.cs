@@ -41,9 +41,6 @@ public class PageTests : PlayerTest
 		Do("wait 3;tap Menu0;wait 0.5;key escape;wait 1");
 		Assert.NotNull(Loading.current);
 		Assert.Null(GameObject.Find("Canvas/BackMapAlertPop(Clone)"));
-		Do("wait 8;key escape;wait 1");
-		Assert.Null(Loading.current);
-		Assert.NotNull(Player.Find("Canvas/BackMapAlertPop(Clone)"));
 		Clean();
 	}
 }

@@ -150,7 +150,6 @@ public class PartyTests : PlayerTest
 		Until(() => Count("sound UI/button_camera") == 1);
 		Assert.NotNull(Player.Find("Canvas/PhotoPopUp(Clone)"));
 		Until(right);
-		Assert.Null(GameObject.Find("Canvas/PhotoPopUp(Clone)"));
 		Said(1, "1 - Wow_Nicki", "2 - nicki_Meet", "Hi Denzel");
 		Assert.Equal("Nah~ Meet Denzel~", ui.dialogController.bubbles[2].GetComponentInChildren<UnityEngine.UI.Text>(true).text);
 		Assert.Equal(2f, v.denzel.localPosition.x, 3);

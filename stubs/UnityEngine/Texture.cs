@@ -5,7 +5,6 @@ using StbImageSharp;
 
 namespace UnityEngine
 {
-    public enum TextureFormat { RGBA32 = 4 }
     public enum TextureWrapMode { Repeat, Clamp }
     public enum SpriteMeshType { FullRect, Tight }
 
@@ -21,8 +20,7 @@ namespace UnityEngine
     {
         Color32[] m_Pixels;
 
-        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
-        public Texture2D(int width, int height, TextureFormat format, bool mipmap)
+        public Texture2D(int width, int height)
         {
             m_Width = width;
             m_Height = height;

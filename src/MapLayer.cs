@@ -3,22 +3,24 @@ using UnityEngine.EventSystems;
 using DG.Tweening;
 
 /// <summary>
-/// A scrolling layer of the map. MoveTo tweens it to a local position; while dragEnable is set, a
-/// drag on it scrolls it sideways, no further than its sprites still cover the view of the
-/// SpriteMapViewport beside it.
+/// A scrolling layer of the map. MoveTo scrolls it sideways until a point of its own comes to the
+/// left edge of the view of the SpriteMapViewport beside it; while dragEnable is set, a drag on it
+/// scrolls it sideways, no further than its sprites still cover that view.
 /// </summary>
 public class MapLayer : MonoBehaviour, IBeginDragHandler, IDragHandler
 {
     public bool dragEnable = true;
 
     /// <summary>
-    /// The layer keeps its depth; a drag or a new move stops the running one.
+    /// position is a local point of the layer: only its x counts, the layer keeps its height and
+    /// depth. A drag or a new move stops the running one.
     /// </summary>
     public void MoveTo(Vector3 position, float duration, TweenCallback onComplete = null)
     {
-        position.z = transform.localPosition.z;
+        Vector3 to = transform.position;
+        to.x = GetComponent<SpriteMapViewport>().viewPort.x - position.x * transform.lossyScale.x;
         transform.DOKill();
-        transform.DOLocalMove(position, duration).SetEase(Ease.OutCubic).OnComplete(onComplete);
+        transform.DOMove(to, duration).SetEase(Ease.OutCubic).OnComplete(onComplete);
     }
 
     public void OnBeginDrag(PointerEventData eventData)

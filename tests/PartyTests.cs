@@ -23,6 +23,17 @@ public class PartyTests : PlayerTest
 		return sr.sprite ? Path.GetFileNameWithoutExtension(sr.sprite.texture.name) : null;
 	}
 
+	// The room's x at the left edge of the view, and whether the room's x shows in the view.
+	static float Left(MapLayer layer)
+	{
+		return layer.transform.InverseTransformPoint(new Vector3(layer.GetComponent<SpriteMapViewport>().viewPort.x, 0, 0)).x;
+	}
+
+	static bool InView(MapLayer layer, float x)
+	{
+		return x > Left(layer) && x < Left(layer) + layer.GetComponent<SpriteMapViewport>().viewPort.width;
+	}
+
 	// The room with its intro done: the map has scrolled in and the first bar is in.
 	DecoraPartyManager Decorate()
 	{
@@ -32,7 +43,7 @@ public class PartyTests : PlayerTest
 		Assert.Equal("jasmine_m1_oknow", Player.Find("DialogController/Jasmine/Body").GetComponent<Animator>().state);
 		Assert.Equal(1, Count("sound DecoraParty/jasmine_m1_oknow"));
 		Do("wait 7.5");
-		Assert.Equal(7.68f, m.ViewController.maplayer.transform.localPosition.x, 3);
+		Assert.Equal(7.68f, Left(m.ViewController.maplayer), 3);
 		Assert.Equal(70f, m.uiController.firstIconBar.anchoredPosition.x, 3);
 		Assert.Equal(1, Count("sound UI/menu_open"));
 		return m;
@@ -43,10 +54,10 @@ public class PartyTests : PlayerTest
 	{
 		DecoraPartyManager m = Decorate();
 		DecoraPartyViewController v = m.ViewController;
-		Transform layer = v.maplayer.transform;
 		Do("tap FirstContent/decoration;wait 5.5");
 		Assert.Equal(m.uiController.secondContent, m.uiController.decoraIcons.parent);
-		Assert.Equal(-11f, layer.localPosition.x, 2);
+		Assert.Equal(4.72f, Left(v.maplayer), 2);
+		Assert.True(InView(v.maplayer, v.decoration.transform.localPosition.x));
 		Do("tap decoration_2;wait 0.1");
 		Assert.Equal("decoration_2", Shown(v.decoration));
 		Assert.True(v.decoration.GetComponentInChildren<ParticleSystem>().isPlaying);
@@ -59,7 +70,8 @@ public class PartyTests : PlayerTest
 		finally { File.Move(file + "~", file); }
 		Assert.Null(Shown(v.decoration));
 		Do("tap decoration_2;tap BtnBack;wait 0.6;tap FirstContent/table;wait 5.5");
-		Assert.Equal(-19f, layer.localPosition.x, 2);
+		Assert.Equal(12.72f, Left(v.maplayer), 2);
+		Assert.True(InView(v.maplayer, v.table.transform.localPosition.x));
 		Do("tap Cancel;tap BtnBack;wait 0.6");
 		Assert.Null(Shown(v.table));
 
@@ -68,13 +80,26 @@ public class PartyTests : PlayerTest
 		Assert.Equal(new[] { 2, -1, -1, -1, -1, -1, -1, 1, -1 }, new[] { g.decoraIdx, g.smallrugsIdx, g.stationIdx, g.tableIdx, g.boardIdx, g.cakesIdx, g.lightingIdx, g.sofaIdx, g.carpetIdx });
 		Assert.Equal(2, PlayerPrefs.GetInt("UnlockMapLevel"));
 		Assert.Equal(2, BasePageManager.sharedData["UnlockedMap"]);
+		// From zone 3, nearer than zone 2, the showcase goes to zone 4, then back to zone 1.
 		Do("wait 4.9");
-		Assert.Equal(v.zone1.localPosition.x, layer.localPosition.x, 2);
+		Assert.Equal(20.72f, Left(v.maplayer), 2);
 		Do("wait 0.4");
-		Assert.True(layer.localPosition.x < -5);
+		Assert.True(Left(v.maplayer) < 5);
 		Assert.Equal(0, Count("scene MapPage"));
 		Do("wait 0.3");
 		Assert.Equal(1, Count("scene MapPage"));
+		Clean();
+	}
+
+	// From zone 2, nearer than zone 3, the showcase goes to zone 1, then on to zone 3.
+	[Fact]
+	public void FromZoneTwoTheShowcaseGoesToZoneOneThenThree()
+	{
+		DecoraPartyViewController v = Decorate().ViewController;
+		Do("tap FirstContent/decoration;wait 5.5;tap BtnBack;wait 0.6;tap ButtonFinish;wait 4.9");
+		Assert.Equal(v.zone1.localPosition.x, Left(v.maplayer), 2);
+		Do("wait 0.4");
+		Assert.True(Left(v.maplayer) > 5);
 		Clean();
 	}
 
@@ -144,18 +169,26 @@ public class PartyTests : PlayerTest
 		Assert.Null(GameObject.Find("Canvas/PhotoPopUp(Clone)"));
 		Said(1, "1 - Wow_Nicki", "2 - nicki_Meet", "Hi Denzel");
 		Assert.Equal("Nah~ Meet Denzel~", ui.dialogController.bubbles[2].GetComponentInChildren<UnityEngine.UI.Text>(true).text);
-		Assert.Equal(2f, v.denzel.localPosition.x, 3);
+		Assert.Equal(3.92f, v.denzel.localPosition.x, 3);
+		Assert.True(InView(v.maplayer, v.denzel.localPosition.x));
 
 		Until(right, "BtnRight");
 		Said(1, "4 - Ok_here_Andre");
 		Assert.False(v.nickStand);
-		Until(right, "BtnRight");
+		// Step 3 walks Andre over to zone 2: where his walk ends, a frame before it puts him at
+		// 12.27, he is inside the view.
+		Animator andre = v.andre.GetComponentInChildren<Animator>();
+		float walked = 0;
+		Until(() => { if (andre.state == "andre_walk") walked = v.andre.localPosition.x; return andre.state == "andre_breath"; }, "BtnRight");
+		Assert.InRange(walked, 11.8f, 11.87f);
+		Assert.True(InView(v.maplayer, walked));
+		Until(right);
 		Said(1, "3 - Dora_and_Amy");
 		Assert.Equal(10f, v.jasmine.localPosition.x);
 		// Step 4 walks Dora and Amy over and goes on to step 5 by itself.
 		Until(right, "BtnRight");
 		Said(1, "5 - Hey_guys");
-		Assert.Equal(-11f, v.maplayer.transform.localPosition.x, 2);
+		Assert.Equal(4.72f, Left(v.maplayer), 2);
 		Until(right, "BtnRight");
 		Said(1, "6 - Ha_try_some");
 		Assert.Equal(19f, v.jasmine.localPosition.x, 3);

@@ -11,25 +11,32 @@ public static class PartyScenes
 	// The room's slots in the bars' order, as their pictures are named.
 	static readonly string[] s_slots = { "decoration", "smallrugs", "station", "table", "board", "cakes", "lighting", "sofa", "carpet" };
 
-	// Local places in the room (the map layer): a zone shows when the layer stands at its x plus
-	// the view's offset; the walks and snaps of the party steps fit these.
+	// Places in the room, the map layer: its pictures run from x 0, where zone 1 begins, to 45. A
+	// zone is a slice 7.68 wide from its x, which MoveTo(zone + offset) centres in the view. Zone 2
+	// lies where step 3 walks Jasmine and Andre and then places them (10, 12.27); zone 3 lies more
+	// than a slice past it, so that from zone 2 the showcase finds zone 2 the nearer. The guests
+	// wait left of the view and walk in rightwards.
 	static readonly Dictionary<string, Vector2> s_at = new Dictionary<string, Vector2>
 	{
-		{ "bg1", new Vector2(-1.55f, 0) }, { "bg2", new Vector2(20.95f, 0) },
-		{ "zone1", new Vector2(-1.92f, 0) }, { "zone2", new Vector2(-9.72f, 0) }, { "zone3", new Vector2(-17.72f, 0) }, { "zone4", new Vector2(-25.72f, 0) },
+		{ "bg1", new Vector2(11.25f, 0) }, { "bg2", new Vector2(33.75f, 0) },
+		{ "zone1", new Vector2(0, 0) }, { "zone2", new Vector2(6, 0) }, { "zone3", new Vector2(14, 0) }, { "zone4", new Vector2(22, 0) },
 		{ "decoration", new Vector2(11, 2) }, { "smallrugs", new Vector2(10, -3) }, { "station", new Vector2(12.5f, 0) },
 		{ "table", new Vector2(19, -1) }, { "board", new Vector2(17, 1.5f) }, { "cakes", new Vector2(19, 0) },
 		{ "lightings", new Vector2(27, 3) }, { "sofa", new Vector2(27, -1) }, { "carpet", new Vector2(27, -3) },
-		{ "nickStand", new Vector2(-4, -1.5f) }, { "denzel", new Vector2(-5, -1.5f) }, { "jasmine", new Vector2(10, -1.5f) },
-		{ "andre", new Vector2(11, -1.5f) }, { "amy", new Vector2(12, -1.5f) }, { "dora", new Vector2(13, -1.5f) }, { "nickSit", new Vector2(28, -1) },
+		{ "nickStand", new Vector2(-1, -1.5f) }, { "denzel", new Vector2(-2, -1.5f) }, { "jasmine", new Vector2(-2, -1.5f) },
+		{ "andre", new Vector2(-1, -1.5f) }, { "amy", new Vector2(-2, -1.5f) }, { "dora", new Vector2(-1, -1.5f) }, { "nickSit", new Vector2(28, -1) },
 	};
 
-	// The map layer with view T on it: backgrounds, zones, slots (with particles), characters.
+	// The map holds the map layer, with view T on it: backgrounds, zones, slots (with particles),
+	// characters. The map stands so that where PartyViewController.Start puts the layer (zone 1 plus
+	// the offset, -1.28) the view shows the room from 2.88 to 13.12: the walks of steps 1 to 4, from
+	// zone 1's middle to zone 2's.
 	static T Room<T>() where T : MonoBehaviour
 	{
-		GameObject go = Kit.Make("Map", null, typeof(MapLayer), typeof(SpriteMapViewport), typeof(T));
+		Transform map = Kit.At(Kit.Make("Map", null).transform, -6.72f, 0);
+		GameObject go = Kit.Make("MapLayer", map, typeof(MapLayer), typeof(SpriteMapViewport), typeof(T));
 		T view = go.GetComponent<T>();
-		typeof(T).GetField("map").SetValue(view, go.transform);
+		typeof(T).GetField("map").SetValue(view, map);
 		typeof(T).GetField("maplayer").SetValue(view, go.GetComponent<MapLayer>());
 		Kit.Fill(view);
 		foreach (FieldInfo f in typeof(T).GetFields())

@@ -24,6 +24,7 @@ namespace UnityEngine
         {
             m_Width = width;
             m_Height = height;
+            m_Pixels = new Color32[width * height];
         }
 
         // A loaded image: its pixels decoded from the PNG.
@@ -61,28 +62,16 @@ namespace UnityEngine
             return true;
         }
 
-        Color32[] Pixels
-        {
-            get
-            {
-                if (m_Pixels == null || m_Pixels.Length != m_Width * m_Height)
-                {
-                    m_Pixels = new Color32[m_Width * m_Height];
-                }
-                return m_Pixels;
-            }
-        }
-
         int Wrap(int v, int n)
         {
             if (wrapMode == TextureWrapMode.Repeat) return ((v % n) + n) % n;
             return v < 0 ? 0 : v >= n ? n - 1 : v;
         }
 
-        public Color GetPixel(int x, int y) { return Pixels[Wrap(y, m_Height) * m_Width + Wrap(x, m_Width)]; }
+        public Color GetPixel(int x, int y) { return m_Pixels[Wrap(y, m_Height) * m_Width + Wrap(x, m_Width)]; }
         public void SetPixel(int x, int y, Color color)
         {
-            if (x >= 0 && y >= 0 && x < m_Width && y < m_Height) Pixels[y * m_Width + x] = color;
+            if (x >= 0 && y >= 0 && x < m_Width && y < m_Height) m_Pixels[y * m_Width + x] = color;
         }
 
         public Color[] GetPixels() { return GetPixels(0, 0, m_Width, m_Height); }

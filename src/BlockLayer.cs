@@ -35,8 +35,11 @@ public class BlockLayer : MonoBehaviour
 
     public void Dispose()
     {
-        Destroy(m_instance.gameObject);
-        m_instance = null;
+        Destroy(gameObject);
+        if (m_instance == this)
+        {
+            m_instance = null;
+        }
     }
 
 }

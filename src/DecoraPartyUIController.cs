@@ -54,7 +54,7 @@ public class DecoraPartyUIController : MonoBehaviour
 	public void OnClickFinish()
 	{
 		AudioManager.Instance.PlaySoundEffect("UI/menu_close");
-		buttonFinish.transform.DOLocalMoveX(60f,0.5f).SetEase(Ease.InBack);
+		(buttonFinish.transform as RectTransform).DOAnchorPosX(60f,0.5f).SetEase(Ease.InBack);
 		buttonFinish.enabled = false;
 		firstIconBar.DOKill();
 		firstIconBar.DOAnchorPosX(-90f,0.5f).SetEase(Ease.InCubic);

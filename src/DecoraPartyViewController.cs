@@ -159,16 +159,16 @@ public class DecoraPartyViewController : MonoBehaviour {
     }
 
     /// <summary>
-    /// Frees the slot's texture and sprite right away and marks the slot empty. The sprite still
-    /// points at the destroyed object, so the next load's null check fails and does not destroy it
-    /// a second time.
+    /// Frees the slot's texture and sprite right away, unless the page's sprite cache holds them,
+    /// and empties the slot, so the next load finds no sprite to destroy.
     /// </summary>
     public void CancelRenderers(SpriteRenderer sr)					// 释放掉原来的 图片 占用的 内存
     {
-        if (sr.sprite && sr.sprite.texture) {
+        if (sr.sprite && sr.sprite.texture && !BasePageManager.cacheSprite.ContainsValue(sr.sprite)) {
             UnityEngine.Object.DestroyImmediate(sr.sprite.texture, false);
             UnityEngine.Object.DestroyImmediate(sr.sprite, false);
         }
+        sr.sprite = null;
         if (sr == decoration) {
             m_DecoraIdx = -1;
         } else if (sr == smallrugs) {
@@ -225,8 +225,9 @@ public class DecoraPartyViewController : MonoBehaviour {
         GameManager.Instance.carpetIdx = m_CarpetIdx;
     }
     /// <summary>
-    /// The old sprite and texture are destroyed once the request finishes, even if it failed. After
-    /// an error the slot is left without an image while the stored index still points to it.
+    /// The old sprite and texture are destroyed once the request finishes, even if it failed,
+    /// unless the page's sprite cache holds them. After an error the slot is left without an image
+    /// while the stored index still points to it.
     /// </summary>
     IEnumerator LoadTexture(string url, SpriteRenderer sr,System.Action<bool> callBack=null)
     {
@@ -234,7 +235,7 @@ public class DecoraPartyViewController : MonoBehaviour {
 
         yield return www;
         if (www.isDone) {
-            if (sr.sprite && sr.sprite.texture) {
+            if (sr.sprite && sr.sprite.texture && !BasePageManager.cacheSprite.ContainsValue(sr.sprite)) {
                 UnityEngine.Object.DestroyImmediate(sr.sprite.texture, false);
                 UnityEngine.Object.DestroyImmediate(sr.sprite, false);
             }//释放掉原来的 图片 占用的 内存

@@ -144,7 +144,7 @@ public class DressupUIController : MonoBehaviour
 	public void OnClickFinish()
 	{
 		AudioManager.Instance.PlaySoundEffect("UI/menu_close");
-		buttonFinish.transform.DOLocalMoveX(60,0.5f).SetEase(Ease.InBack);
+		(buttonFinish.transform as RectTransform).DOAnchorPosX(60,0.5f).SetEase(Ease.InBack);
 		buttonFinish.enabled = false;
 		firstIconBar.DOKill(false);
 		firstIconBar.DOAnchorPosX(-90,0.5f)

@@ -186,6 +186,7 @@ namespace Stars
             // The copy is hidden, moved off-screen and kept for the next scenes.
             GameManager.Instance.savedJasmine = Instantiate(m_Part.gameObject);
             GameManager.Instance.savedJasmine.name = "jasmine";
+            m_SavePart = GameManager.Instance.savedJasmine.GetComponentInChildren<BodyPart>(true);
             GameManager.Instance.savedJasmine.SetActive(false);
             GameManager.Instance.savedJasmine.transform.localPosition = new Vector3(3000, 0, 0);
 

@@ -87,7 +87,7 @@ public class FacepaintUIController : MonoBehaviour
 	public void OnClickFinish()
 	{
 		AudioManager.Instance.PlaySoundEffect ("UI/menu_close");
-		buttonFinish.transform.DOLocalMoveX (60f, 0.5f).SetEase (Ease.InBack);
+		(buttonFinish.transform as RectTransform).DOAnchorPosX (60f, 0.5f).SetEase (Ease.InBack);
 		buttonFinish.enabled = false;
 		firstIconBar.DOKill ();
 		firstIconBar.DOAnchorPosX (-90f, .5f).SetEase (Ease.InCubic);
@@ -375,9 +375,12 @@ public class FacepaintUIController : MonoBehaviour
 			// disables it.
 			m_CurrTool.DOKill ();
 			m_CurrTool.GetComponent<UGUIDrag> ().enabled = false;
+			RectTransform tool = m_CurrTool;
 			m_CurrTool.DOAnchorPosX (120, .5f).SetEase (Ease.InBack).OnComplete (() => {
-				m_CurrTool.gameObject.SetActive (false);
-				m_CurrTool = null;
+				tool.gameObject.SetActive (false);
+				if (m_CurrTool == tool) {
+					m_CurrTool = null;
+				}
 			});
 		}
 	}

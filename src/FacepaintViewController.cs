@@ -24,9 +24,9 @@ public class FacepaintViewController : MonoBehaviour {
 		// sprites are not destroyed.
 		if (GameManager.Instance.savedJasmine != null) {
 			Destroy (jamsime.GetChild (0).gameObject);
-			m_SavePart = GameManager.Instance.savedJasmine.GetComponentInChildren<BodyPart> ();
+			m_SavePart = GameManager.Instance.savedJasmine.GetComponentInChildren<BodyPart> (true);
 			GameObject jasmineSave = Instantiate (GameManager.Instance.savedJasmine) as GameObject;
-			m_Part = jasmineSave.GetComponentInChildren<BodyPart> ();
+			m_Part = jasmineSave.GetComponentInChildren<BodyPart> (true);
 			jasmineSave.transform.parent = jamsime;
 			jasmineSave.transform.localScale = Vector3.one;
 			jasmineSave.transform.localPosition = Vector3.zero;
@@ -39,7 +39,7 @@ public class FacepaintViewController : MonoBehaviour {
 		jamsime.localPosition = pos;
 		jamsime.gameObject.SetActive (false);
 
-		jamsime.GetComponentInChildren<Animator> ().Play ("jasmine_breath");
+		jamsime.GetComponentInChildren<Animator> (true).Play ("jasmine_breath");
 
 		// The tools paint onto this part's layers, so this must come after m_Part is chosen.
 		FacepaintManager.Instance.uiController.paint1Tool.painterCanvas = m_Part.facepaint1;
@@ -123,7 +123,7 @@ public class FacepaintViewController : MonoBehaviour {
 			// Packed sprites and sprites shared with the saved copy are left alone, because
 			// destroying them would break the atlas or the saved character.
 			if (sr.sprite && !sr.sprite.packed && sr.sprite.texture &&
-			    CheckCanDestroySprite (sr.sprite)) {
+			    CheckCanDestroySprite (sr.sprite) && (www.error == null || www.error.Length == 0)) {
 				DestroyImmediate (sr.sprite.texture, false);
 				DestroyImmediate (sr.sprite, false);
 			}
@@ -197,6 +197,7 @@ public class FacepaintViewController : MonoBehaviour {
 		yield return new WaitForSeconds (0.5f);
 		GameManager.Instance.savedJasmine = Instantiate (m_Part.gameObject) as GameObject;
 		GameManager.Instance.savedJasmine.name = "jasmine";
+		m_SavePart = GameManager.Instance.savedJasmine.GetComponentInChildren<BodyPart> (true);
 		GameManager.Instance.savedJasmine.SetActive (false);
 		GameManager.Instance.savedJasmine.transform.localPosition = new Vector3 (3000, 0, 0);
 		DontDestroyOnLoad (GameManager.Instance.savedJasmine);

@@ -70,8 +70,9 @@ public class FanDecoraViewController : MonoBehaviour {
         yield return www;
         if (www.isDone) {
             // Packed sprites are skipped, because their texture is a shared atlas rather than one
-            // made by this loader.
-            if (sr.sprite && !sr.sprite.packed && sr.sprite.texture) {
+            // made by this loader, and so is the page's cached sprite. After a failed load the old
+            // sprite stays.
+            if (sr.sprite && !sr.sprite.packed && sr.sprite.texture && !BasePageManager.cacheSprite.ContainsValue(sr.sprite) && (www.error == null || www.error.Length == 0)) {
                 UnityEngine.Object.DestroyImmediate(sr.sprite.texture, false);
                 UnityEngine.Object.DestroyImmediate(sr.sprite, false);
             }//释放掉原来的 图片 占用的 内存

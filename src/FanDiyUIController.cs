@@ -240,7 +240,7 @@ public class FanDiyUIController : MonoBehaviour
 	{
 		AudioManager.Instance.PlaySoundEffect("UI/menu_close", 1f, 0f);
 
-		buttonFinish.transform.DOLocalMoveX(60f, .5f).SetEase(Ease.InBack);
+		(buttonFinish.transform as RectTransform).DOAnchorPosX(60f, .5f).SetEase(Ease.InBack);
 		buttonFinish.enabled = false;
 		// A value of 1 means only the opening ShowFinishBtn has run.
 		if (m_DecoraStep == 1)
@@ -408,7 +408,7 @@ public class FanDiyUIController : MonoBehaviour
 			ib.Unlock();
 		}
 
-		buttons = pendantIcons.GetComponentsInChildren<ToolIconButton>(true);	
+		buttons = keelIcons.GetComponentsInChildren<ToolIconButton>(true);	
 		foreach(ToolIconButton ib in buttons)
 		{
 			ib.Unlock();

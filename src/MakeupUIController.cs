@@ -82,7 +82,7 @@ public class MakeupUIController : MonoBehaviour {
 
     public void OnClickFinish() {
         AudioManager.Instance.PlaySoundEffect("UI/menu_close");
-        buttonFinish.transform.DOLocalMoveX(60f, 0.5f).SetEase(Ease.InBack);
+        (buttonFinish.transform as RectTransform).DOAnchorPosX(60f, 0.5f).SetEase(Ease.InBack);
         buttonFinish.enabled = false;
 
         firstIconBar.DOKill();
@@ -292,9 +292,10 @@ public class MakeupUIController : MonoBehaviour {
         yield return www;
         if (www.isDone) {
 
-            if (icon.sprite) {
-                GameObject.DestroyImmediate(icon.sprite.texture, false);
-                GameObject.DestroyImmediate(icon.sprite, false);
+            // Frees the sprite that an earlier load made; the icon's own sprite stays.
+            if (icon.overrideSprite != icon.sprite) {
+                GameObject.DestroyImmediate(icon.overrideSprite.texture, false);
+                GameObject.DestroyImmediate(icon.overrideSprite, false);
             }
 
             Texture2D tex = www.textureNonReadable;
@@ -445,12 +446,15 @@ public class MakeupUIController : MonoBehaviour {
             m_CurrTool.DOKill();
             // Dragging is turned off first so the tool can't be grabbed while it slides out.
             m_CurrTool.GetComponent<UGUIDrag>().enabled = false;
-            // The completion callback reads m_CurrTool when the tween ends, not when HideTool was
-            // called. It then clears the field, so a second HideTool does nothing until a tool is
-            // shown again.
+            // The completion callback hides the tool that HideTool was called for. It clears the
+            // field unless another tool was shown meanwhile, so a second HideTool does nothing until
+            // a tool is shown again.
+            RectTransform tool = m_CurrTool;
             m_CurrTool.DOAnchorPosX(120f, 0.5f).SetEase(Ease.InBack).OnComplete(delegate {
-                m_CurrTool.gameObject.SetActive(false);
-                m_CurrTool = null;
+                tool.gameObject.SetActive(false);
+                if (m_CurrTool == tool) {
+                    m_CurrTool = null;
+                }
             });
         }
         

@@ -38,10 +38,10 @@ public class MakeupViewController : MonoBehaviour
 
             // This points into the saved original, not the copy, so textures it still uses can be
             // recognised and kept alive.
-            m_SavePart = GameManager.Instance.savedJasmine.GetComponentInChildren<BodyPart>();
+            m_SavePart = GameManager.Instance.savedJasmine.GetComponentInChildren<BodyPart>(true);
 
             GameObject jasmine = Instantiate(GameManager.Instance.savedJasmine);
-            m_Part = jasmine.GetComponentInChildren<BodyPart>();
+            m_Part = jasmine.GetComponentInChildren<BodyPart>(true);
 
             jasmine.transform.parent = jamsime;
             jasmine.transform.localScale = Vector3.one;
@@ -81,7 +81,7 @@ public class MakeupViewController : MonoBehaviour
         ui.lipstickTool.painterCanvas = m_Part.lipstick_u;
         ui.lipstickTool.painterCanvas2 = m_Part.lipstick_d;
 
-        jamsime.GetComponentInChildren<Animator>().Play("jasmine_breath");
+        jamsime.GetComponentInChildren<Animator>(true).Play("jasmine_breath");
     }
 
     public void PlayAnim( string anim )
@@ -252,13 +252,12 @@ public class MakeupViewController : MonoBehaviour
 
         yield return www;
 
-        // The old sprite is freed even when the new load failed, leaving the renderer without its
-        // old texture.
+        // The old sprite is freed only when the new one loaded; after a failed load it stays.
         if (www.isDone)
         {
 
             // Packed sprites share an atlas texture, so they are never destroyed here.
-            if (sr.sprite && !sr.sprite.packed && sr.sprite.texture && CheckCanDestroySprite(sr.sprite))
+            if (sr.sprite && !sr.sprite.packed && sr.sprite.texture && CheckCanDestroySprite(sr.sprite) && (www.error == null || www.error.Length == 0))
             {
                 DestroyImmediate(sr.sprite.texture, false);
                 DestroyImmediate(sr.sprite, false);
@@ -325,6 +324,7 @@ public class MakeupViewController : MonoBehaviour
         
         GameManager.Instance.savedJasmine = Instantiate(m_Part.gameObject);
         GameManager.Instance.savedJasmine.name = "jasmine";
+        m_SavePart = GameManager.Instance.savedJasmine.GetComponentInChildren<BodyPart>(true);
 
         GameManager.Instance.savedJasmine.SetActive(false);
         // The copy is hidden and moved far off-screen; DontDestroyOnLoad keeps it alive for the

@@ -124,6 +124,21 @@ public class ComponentTests : PlayerTest
 		Assert.NotNull(UnityEngine.Object.FindObjectOfType<BlockLayer>());
 		Engine.Run(0.1f);
 		Assert.Null(UnityEngine.Object.FindObjectOfType<BlockLayer>());
+
+		// A layer shown before the delay ends stays, and goes with the next Remove; two delayed
+		// Removes of one layer take it once.
+		BlockLayer.Show();
+		Engine.Step();
+		BlockLayer old = UnityEngine.Object.FindObjectOfType<BlockLayer>();
+		BlockLayer.Remove(0.5f);
+		BlockLayer.Show();
+		Engine.Run(0.6f);
+		Assert.False(old);
+		Assert.NotNull(UnityEngine.Object.FindObjectOfType<BlockLayer>());
+		BlockLayer.Remove(0.5f);
+		BlockLayer.Remove(0.5f);
+		Engine.Run(0.6f);
+		Assert.Null(UnityEngine.Object.FindObjectOfType<BlockLayer>());
 		Clean("error");
 	}
 }

@@ -115,6 +115,7 @@ public class FanDiyTests : PlayerTest
 		Do("tap FirstContent/KeelColor;wait 1;tap KeelColor_Icons/3;wait 0.5");
 		Assert.Equal("3", view.keelColor);
 		Assert.Equal("module2/keel/keel1_3.png", view.keel.sprite.texture.name);
+		Assert.True(BasePageManager.cacheSprite["module2/keel/keel0_0.png"].texture);
 		Do("tap BtnBack;wait 0.6;tap FirstContent/Keel;wait 1;tap KeelIcons/2;wait 0.5");
 		Assert.Equal("1", view.keelColor);
 		Assert.Equal("module2/keel/keel2_1.png", view.keel.sprite.texture.name);
@@ -130,6 +131,12 @@ public class FanDiyTests : PlayerTest
 		Assert.Equal("module2/sector/sector2_1.png", view.sector.sprite.texture.name);
 		Do("tap BtnBack;wait 0.6;tap FirstContent/Pendant;wait 1;tap PendantIcons/1;wait 0.5");
 		Assert.Equal("module2/pendant/pendant_1.png", view.pendant.sprite.texture.name);
+		// Bought content opens the third keel and the third pendant.
+		PlayerPrefs.SetInt(UnlockManager.all_content, 1);
+		Do("wait 0.1");
+		FanDiyUIController ui = FanDiyManager.Instance.uiController;
+		Assert.Equal(ToolIconButton.LockType.None, ui.keelIcons.Find("3").GetComponent<ToolIconButton>().lockType);
+		Assert.Equal(ToolIconButton.LockType.None, ui.pendantIcons.Find("3").GetComponent<ToolIconButton>().lockType);
 		Do("tap BtnBack;wait 0.6;tap ButtonFinish;wait 2");
 		Assert.Equal(8, GameManager.Instance.diyFans.Count);
 		GameManager.DIYFan fan = GameManager.Instance.diyFans[0];

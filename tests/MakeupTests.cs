@@ -89,11 +89,14 @@ public class MakeupTests : PlayerTest
 		Assert.True(Painted(s.blusher) > 0);
 		Assert.Equal("module3/mouth/u/1u.png", s.GetComponent<Armature>().GetAttachmentByName("mouth_u").sharedMaterial.mainTexture.name);
 
-		// The next page shows that look.
+		// The next page shows that look, and so does the makeup page opened again.
 		BodyPart next = Open("Facepaint", 4);
 		Assert.Equal("module3/necklace/necklace1.png", next.necklace.sprite.name);
 		Assert.True(Painted(next.eyelash) > 0);
 		Assert.False(next.otherHairs[0].gameObject.activeSelf);
+		next = Open("Makeup", 4);
+		Assert.Equal("module3/hair/hair_1.png", next.hair.sprite.name);
+		Assert.Same(next.brow, MakeupManager.Instance.uiController.browTool.painterCanvas);
 		Clean("Couldn't open");
 	}
 

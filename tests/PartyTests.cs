@@ -72,6 +72,10 @@ public class PartyTests : PlayerTest
 		Do("tap decoration_2;tap BtnBack;wait 0.6;tap FirstContent/table;wait 5.5");
 		Assert.Equal(12.72f, Left(v.maplayer), 2);
 		Assert.True(InView(v.maplayer, v.table.transform.localPosition.x));
+		// The first table, shown from the page's cache, gives way without being freed.
+		Do("tap table_2;wait 0.1");
+		Assert.Equal("table_2", Shown(v.table));
+		Assert.True(BasePageManager.cacheSprite["module1/table/table_1.png"].texture);
 		Do("tap Cancel;tap BtnBack;wait 0.6");
 		Assert.Null(Shown(v.table));
 

@@ -54,7 +54,8 @@ public static class FanDiyScene
 		v.saw = Tool(Kit.At(Kit.Make("Saw", canvas).transform, 700, -200), "saw");
 		v.saw.gameObject.AddComponent<EarserTool>().dragSoundPath = "Tools/saw";
 		Kit.Make("Particle", v.saw, typeof(ParticleSystem));
-		foreach (Transform t in new[] { v.tape, v.pen, v.saw })
+		// The tape waits active off screen: ShowTape reaches its tool before it shows it.
+		foreach (Transform t in new[] { v.pen, v.saw })
 			t.gameObject.SetActive(false);
 		Kit.Fill(v);
 		Sr(v.gestureTip, "gesture_tip").gameObject.SetActive(false);
@@ -136,13 +137,12 @@ public static class FanDiyScene
 		for (int i = 1; i <= 3; i++)
 		{
 			int n = i;
+			// The third keel and the third pendant open with the content.
+			ToolIconButton.LockType lockType = i < 3 ? ToolIconButton.LockType.None : ToolIconButton.LockType.Content;
+			Icon(ui.keelIcons, n + "", "keel" + n + "_1_s", () => ui.keelStyle = n, 240 - 120 * n).lockType = lockType;
 			if (i < 3)
-			{
-				Icon(ui.keelIcons, n + "", "keel" + n + "_1_s", () => ui.keelStyle = n, 240 - 120 * n);
 				Icon(ui.sectorIcons, n + "", "sector" + n + "_1_s", () => ui.sectorStyle = n, 240 - 120 * n);
-			}
-			Icon(ui.pendantIcons, n + "", "pendant_" + n, () => FanDiyManager.Instance.decoraViewController.ChangePendant(n + ""), 240 - 120 * n)
-				.lockType = i < 3 ? ToolIconButton.LockType.None : ToolIconButton.LockType.Content;
+			Icon(ui.pendantIcons, n + "", "pendant_" + n, () => FanDiyManager.Instance.decoraViewController.ChangePendant(n + ""), 240 - 120 * n).lockType = lockType;
 		}
 
 		// The tools bar: board, nail and hammer; each tool's Tool is what is dragged to its slot.

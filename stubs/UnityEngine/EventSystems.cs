@@ -63,7 +63,9 @@ namespace UnityEngine.EventSystems
         public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : class, IEventSystemHandler
         {
             List<T> list = Handlers<T>(target);
-            foreach (T h in list) functor(h, eventData);
+            // Like Unity, a handler's exception is logged and the others still run.
+            foreach (T h in list)
+                try { functor(h, eventData); } catch (Exception e) { Engine.LogException(e); }
             return list.Count > 0;
         }
 

@@ -82,11 +82,12 @@ namespace UnityEngine
 			return r.ToArray();
 		}
 
-		// Children are searched only when active (below this object), unless includeInactive.
+		// Like Unity, only active objects are searched (this one too), unless includeInactive.
 		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 		public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
 		public Component GetComponentInChildren(Type type, bool includeInactive)
 		{
+			if (!includeInactive && !activeInHierarchy) return null;
 			Component c = GetComponent(type);
 			if (c != null) return c;
 			foreach (Transform child in m_Transform.m_Children)
@@ -102,7 +103,7 @@ namespace UnityEngine
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
 		{
 			List<Component> r = new List<Component>();
-			Collect(type, r, true, includeInactive);
+			if (includeInactive || activeInHierarchy) Collect(type, r, true, includeInactive);
 			return r.ToArray();
 		}
 		void Collect(Type type, List<Component> r, bool deep, bool includeInactive)

@@ -4,8 +4,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 9: the foam and scribble tools, the dialog text and the block layer, played in the
-// player's Components scene.
+// The foam and scribble tools, the dialog text and the block layer, played in the player's
+// Components scene.
 public class ComponentTests : PlayerTest
 {
 	List<float> m_progress = new List<float>();

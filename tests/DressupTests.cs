@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 8: dress-up, played in the player's Dressup scene with the map open up to it.
+// Dress-up, played in the player's Dressup scene with the map open up to it.
 public class DressupTests : PlayerTest
 {
 	public DressupTests()

@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 6: the fan DIY page: design, build and decorate, played from the scene's start.
+// The fan DIY page: design, build and decorate, played from the scene's start.
 public class FanDiyTests : PlayerTest
 {
 	public FanDiyTests()

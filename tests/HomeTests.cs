@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 3: the launch scene and the home page, played through the player's typed commands.
+// The launch scene and the home page, played through the player's typed commands.
 public class HomeTests : PlayerTest
 {
 	public HomeTests() : base(Player.LaunchScene) { }

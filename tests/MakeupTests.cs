@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Issue 7: makeup, face paint and the lipstick that follows the mouth, played in their scenes.
+// Makeup, face paint and the lipstick that follows the mouth, played in their scenes.
 public class MakeupTests : PlayerTest
 {
 	// The scene, opened at that map level, with its intro played and its bars in.

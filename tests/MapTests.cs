@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Issue 4: the two comics, the map and Escape back to the map, played through the player.
+// The two comics, the map and Escape back to the map, played through the player.
 public class MapTests : PlayerTest
 {
 	static readonly string[] s_Scenes = { "DecoraParty", "FanDiy", "Makeup", "Facepaint", "Dressup", "PartyPage" };

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Issue 5: decorating the party room, the party time and the icon locks, played in the player.
+// Decorating the party room, the party time and the icon locks, played in the player.
 public class PartyTests : PlayerTest
 {
 	// Taps b (if any), then steps frames until cond holds, at most 30 seconds.

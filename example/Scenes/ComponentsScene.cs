@@ -1,4 +1,4 @@
-// Components: the first commit's reusable pieces that no game scene holds, set up as a scene
+// Components: the game's reusable pieces that no game scene holds, set up as a scene
 // would: a foam sponge over a zone of ten points, a scribble pen over two painters (both telling
 // their progress and completion in the log), a dialog bubble voiced by AnimationAudios, and two
 // buttons that show the BlockLayer prefab and remove it a second later (no page calls its statics).

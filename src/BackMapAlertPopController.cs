@@ -101,10 +101,10 @@ public class BackMapAlertPopController : MonoBehaviour
     /// </summary>
     public static BackMapAlertPopController CreateAlert()
     {
-		RectTransform prerfab = Resources.Load<RectTransform>("BackMapAlertPop");
-        if (prerfab)
+		RectTransform prefab = Resources.Load<RectTransform>("BackMapAlertPop");
+        if (prefab)
         {
-			RectTransform popup = GameObject.Instantiate(prerfab);
+			RectTransform popup = GameObject.Instantiate(prefab);
             popup.SetParent(GameObject.FindGameObjectWithTag("Canvas").transform);
 			// Scale and position are reset after reparenting, because SetParent keeps the world
 			// transform by default.

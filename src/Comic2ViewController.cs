@@ -78,9 +78,9 @@ public class Comic2ViewController : MonoBehaviour
 		}
 		AudioManager.Instance.StopAllCoroutines ();
 		enabled = false;
-		Loading nextScene = Instantiate (Resources.Load<Loading> ("Loading"));
-		nextScene.nextScene = "MapPage";
-		nextScene.delay = 1;
+		Loading loading = Instantiate (Resources.Load<Loading> ("Loading"));
+		loading.nextScene = "MapPage";
+		loading.delay = 1;
 	}
 
 	public void OnSkip()

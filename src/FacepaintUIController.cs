@@ -54,7 +54,7 @@ public class FacepaintUIController : MonoBehaviour
 		}
 	}
 
-	bool m_PlayedDiamodSound;
+	bool m_PlayedDiamondSound;
 	void Awake ()
 	{
 		facepaint_1_d_Icons.gameObject.SetActive (false);
@@ -220,9 +220,9 @@ public class FacepaintUIController : MonoBehaviour
 	{
 		HideFinishBtn();
 		// The diamond sound plays only the first time the sticker bar is shown in this instance.
-		if (!m_PlayedDiamodSound && bar == facepaint3Icons) {
+		if (!m_PlayedDiamondSound && bar == facepaint3Icons) {
 			AudioManager.Instance.PlaySoundEffect ("InGame/FacePaint/AddDiamodsOn");
-			m_PlayedDiamodSound = true;
+			m_PlayedDiamondSound = true;
 		}
 
 		AudioManager.Instance.PlaySoundEffect ("UI/menu_open");

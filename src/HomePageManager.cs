@@ -10,7 +10,7 @@ public class HomePageManager : GamePageManager {
     public Transform andre;
 
     private Armature m_jasmineArmature;
-    private Vector3 m_denZelPos;
+    private Vector3 m_denzelPos;
     private Vector3 m_andrePos;
 
     protected override void Init()
@@ -18,10 +18,10 @@ public class HomePageManager : GamePageManager {
         m_jasmineArmature = jasmine.GetComponentInChildren<Armature>();
         // Jasmine starts fully transparent and fades in at the start of ShowAnim.
         m_jasmineArmature.materials[0].color = new Color(1, 1, 1, 0);
-        m_denZelPos = denzel.localPosition;
+        m_denzelPos = denzel.localPosition;
         m_andrePos = andre.localPosition;
         // Denzel and Andre start off screen at x -6 and 6 and slide back to their saved x.
-        denzel.localPosition = new Vector3(-6, m_denZelPos.y, m_denZelPos.z);
+        denzel.localPosition = new Vector3(-6, m_denzelPos.y, m_denzelPos.z);
         andre.localPosition = new Vector3(6, m_andrePos.y, m_andrePos.z);
     }
 
@@ -36,10 +36,10 @@ public class HomePageManager : GamePageManager {
 	{
 		yield return new WaitForSeconds(0.25f);
 
-		// jasimine show
+		// jasmine show
 		yield return m_jasmineArmature.materials[0].DOFade(1, 0.75f).WaitForCompletion ();
 		// Not awaited, so Denzel slides in while Andre's delayed slide starts.
-		denzel.DOLocalMoveX (m_denZelPos.x, 0.75f).SetEase (Ease.OutBack);
+		denzel.DOLocalMoveX (m_denzelPos.x, 0.75f).SetEase (Ease.OutBack);
 
 		// andre show
 		yield return andre.DOLocalMoveX (m_andrePos.x, 0.75f).SetEase (Ease.OutBack).SetDelay (0.4f).WaitForCompletion ();
@@ -48,7 +48,7 @@ public class HomePageManager : GamePageManager {
 		yield return new WaitForSeconds (1.75f);
 
 
-		// jasimine anim
+		// jasmine anim
 		jasmine.GetComponentInChildren<Animator>().Play("jasimine_home");
 		yield return new WaitForSeconds (2);
 
@@ -77,7 +77,7 @@ public class HomePageManager : GamePageManager {
 		yield return new WaitForSeconds(1.75f);
 
 
-		// jasimine anim
+		// jasmine anim
 		jasmine.GetComponentInChildren<Animator>().Play("jasimine_home");
 		yield return new WaitForSeconds(2);
 

@@ -35,10 +35,10 @@ public class HomePagePlayButtonController : MonoBehaviour, IPointerClickHandler 
 
     void NextScene()
     {
-        Loading nextScene = Instantiate(Resources.Load<Loading>("Loading"));
-        nextScene.nextScene = "Comic1Page";
+        Loading loading = Instantiate(Resources.Load<Loading>("Loading"));
+        loading.nextScene = "Comic1Page";
         // The 1.6 second delay lets the 0.55 second squash and the particles play before the scene
         // changes.
-        nextScene.delay = 1.6f;
+        loading.delay = 1.6f;
     }
 }

@@ -99,11 +99,11 @@ public class MapViewController : MonoBehaviour
 			// DestroyImmediate, not Destroy, so the GetComponentInChildren call below cannot still
 			// find the old child's Animator this frame.
 			DestroyImmediate(jasmine.transform.GetChild(0).gameObject);
-			GameObject jasemine = Instantiate(GameManager.Instance.savedJasmine) as GameObject;
-			jasemine.transform.parent = jasmine.transform;
-			jasemine.transform.localScale = Vector3.one;
-			jasemine.transform.localPosition = Vector3.zero;
-			jasemine.SetActive(true);
+			GameObject jasmineSave = Instantiate(GameManager.Instance.savedJasmine) as GameObject;
+			jasmineSave.transform.parent = jasmine.transform;
+			jasmineSave.transform.localScale = Vector3.one;
+			jasmineSave.transform.localPosition = Vector3.zero;
+			jasmineSave.SetActive(true);
 		}
 
 		jasmine.GetComponentInChildren<Animator>().Play("jasmine_breath");
@@ -140,8 +140,7 @@ public class MapViewController : MonoBehaviour
 			// Reset to grey first so the fade to white is always visible.
 			menuMats[m_currentUnlockMap-1].color = new Color(0.5f,0.5f,0.5f,1f);
 			menuMats[m_currentUnlockMap-1].DOColor(Color.white,0.5f);
-			ParticleSystem m_tmpParticle = menus[m_currentUnlockMap-1].FindChild("UnlockParticle").GetComponent<ParticleSystem>();
-			m_tmpParticle.Play();
+			menus[m_currentUnlockMap-1].FindChild("UnlockParticle").GetComponent<ParticleSystem>().Play();
 			AudioManager.Instance.PlaySoundEffect("UI/congratulations");
 			menus[m_currentUnlockMap-1].GetComponent<Collider2D>().enabled = true;
 		}

@@ -108,11 +108,11 @@ public class PartyUIController : MonoBehaviour {
 	
 	public void OnCamera () {
 		AudioManager.Instance.PlaySoundEffect("UI/button_camera");
-		Transform photPopup = Instantiate(Resources.Load<Transform>("PhotoPopUp")) as Transform ;
+		Transform photoPopup = Instantiate(Resources.Load<Transform>("PhotoPopUp")) as Transform ;
 		// Position and scale are reset after parenting because SetParent keeps the world transform
 		// by default.
-		photPopup.SetParent(GameObject.FindGameObjectWithTag("Canvas").transform);
-		photPopup.transform.localPosition = Vector3.zero;
-		photPopup.transform.localScale = Vector3.one;
+		photoPopup.SetParent(GameObject.FindGameObjectWithTag("Canvas").transform);
+		photoPopup.transform.localPosition = Vector3.zero;
+		photoPopup.transform.localScale = Vector3.one;
 	}
 }

@@ -104,7 +104,7 @@ public class PartyViewController : MonoBehaviour
     /// Used with SetSpeedBased, so this is a speed in units per second, not a duration. A 4-unit
     /// walk takes 2 s.
     /// </summary>
-    private const float WALK_SPEEd = 2f;
+    private const float WALK_SPEED = 2f;
 
     //operation step
     private int m_Step;
@@ -313,10 +313,10 @@ public class PartyViewController : MonoBehaviour
         // right of it and Denzel 1.2 units left.
         float middleX = zone1.localPosition.x - m_MapOffsetX + 3.84f;
 
-        nickStand.DOLocalMoveX(middleX + 1, WALK_SPEEd).SetSpeedBased().SetEase(Ease.Linear);
+        nickStand.DOLocalMoveX(middleX + 1, WALK_SPEED).SetSpeedBased().SetEase(Ease.Linear);
 
         // Only Denzel's walk is awaited. Nick's tween runs on its own.
-        yield return denzel.DOLocalMoveX(middleX - 1.2f, WALK_SPEEd).SetSpeedBased().SetEase(Ease.Linear).WaitForCompletion();
+        yield return denzel.DOLocalMoveX(middleX - 1.2f, WALK_SPEED).SetSpeedBased().SetEase(Ease.Linear).WaitForCompletion();
         yield return new WaitForSeconds(0.2f);
 
         denzelAnim.Play("denzel_breath");
@@ -363,14 +363,14 @@ public class PartyViewController : MonoBehaviour
 
         // Nick standing is destroyed on arrival, and nickSit stands in for him later. The back
         // button never reaches Step1 or Step2 again, so nothing needs nickStand afterwards.
-        nickStand.DOLocalMoveX(middle2X + 1, WALK_SPEEd).SetSpeedBased().SetEase(Ease.Linear).OnComplete(() =>
+        nickStand.DOLocalMoveX(middle2X + 1, WALK_SPEED).SetSpeedBased().SetEase(Ease.Linear).OnComplete(() =>
         {
             Destroy(nickStand.gameObject);
         });
 
         // After walking off, Denzel is placed at x = 29 and turned to face left, ready for his
         // pose in Step7.
-        denzel.DOLocalMoveX(middle2X - 1, WALK_SPEEd).SetSpeedBased().SetEase(Ease.Linear).OnComplete(() =>
+        denzel.DOLocalMoveX(middle2X - 1, WALK_SPEED).SetSpeedBased().SetEase(Ease.Linear).OnComplete(() =>
         {
             denzelAnim.Play("denzel_breath");
             denzel.localPosition = new Vector3(9 + 20, 1.97f, -4);
@@ -385,9 +385,9 @@ public class PartyViewController : MonoBehaviour
         andreAnim.Play("andre_walk");
         jasmineAnim.Play("jasmine_walk");
 
-        jasmine.DOLocalMoveX(middle1X - 1, WALK_SPEEd).SetSpeedBased().SetEase(Ease.Linear);
+        jasmine.DOLocalMoveX(middle1X - 1, WALK_SPEED).SetSpeedBased().SetEase(Ease.Linear);
 
-        yield return andre.DOLocalMoveX(middle1X + 1, WALK_SPEEd).SetSpeedBased().SetEase(Ease.Linear).WaitForCompletion();
+        yield return andre.DOLocalMoveX(middle1X + 1, WALK_SPEED).SetSpeedBased().SetEase(Ease.Linear).WaitForCompletion();
         yield return new WaitForSeconds(0.2f);
 
 
@@ -426,13 +426,13 @@ public class PartyViewController : MonoBehaviour
 
         // Both are snapped to fixed spots after walking: Andre at 12.27 and Jasmine at 10. Step5
         // walks Jasmine back to x = 10.
-        andre.DOLocalMoveX(middle2X + 0.75f, WALK_SPEEd).SetSpeedBased().SetEase(Ease.Linear).OnComplete(() =>
+        andre.DOLocalMoveX(middle2X + 0.75f, WALK_SPEED).SetSpeedBased().SetEase(Ease.Linear).OnComplete(() =>
         {
             andreAnim.Play("andre_breath");
             andre.localPosition = new Vector3(9f + 3.27f, andre.localPosition.y, andre.localPosition.z);
         });
 
-        jasmine.DOLocalMoveX(middle2X - 0.75f, WALK_SPEEd).SetSpeedBased().SetEase(Ease.Linear).OnComplete(() =>
+        jasmine.DOLocalMoveX(middle2X - 0.75f, WALK_SPEED).SetSpeedBased().SetEase(Ease.Linear).OnComplete(() =>
         {
             jasmineAnim.Play("jasmine_breath");
             jasmine.localPosition = new Vector3(7f + 3f, jasmine.localPosition.y, jasmine.localPosition.z);
@@ -450,9 +450,9 @@ public class PartyViewController : MonoBehaviour
         doraAnim.Play("dora_walk");
         amyAnim.Play("amy_walk");
 
-        amy.DOLocalMoveX(middle1X - 1, WALK_SPEEd).SetSpeedBased().SetEase(Ease.Linear);
+        amy.DOLocalMoveX(middle1X - 1, WALK_SPEED).SetSpeedBased().SetEase(Ease.Linear);
 
-        yield return dora.DOLocalMoveX(middle1X + 1, WALK_SPEEd).SetSpeedBased().SetEase(Ease.Linear).WaitForCompletion();
+        yield return dora.DOLocalMoveX(middle1X + 1, WALK_SPEED).SetSpeedBased().SetEase(Ease.Linear).WaitForCompletion();
         yield return new WaitForSeconds(0.2f);
         PartyPageManager.Instance.uiController.dialogController.Hide();
         amyAnim.Play("amy_breath");
@@ -480,8 +480,7 @@ public class PartyViewController : MonoBehaviour
     {
         m_Step = 4;
 
-        // Despite its name, this is measured from zone2.
-        float middle1X = zone2.localPosition.x - m_MapOffsetX + 3.84f;
+        float middle2X = zone2.localPosition.x - m_MapOffsetX + 3.84f;
 
         Animator doraAnim = dora.GetComponentInChildren<Animator>();
         Animator amyAnim = amy.GetComponentInChildren<Animator>();
@@ -490,13 +489,13 @@ public class PartyViewController : MonoBehaviour
         amyAnim.Play("amy_walk");
 
         // Dora snaps to 17.5 and Amy to 20.53 after walking.
-        dora.DOLocalMoveX(middle1X + 0.75f, WALK_SPEEd).SetSpeedBased().SetEase(Ease.Linear).OnComplete(() =>
+        dora.DOLocalMoveX(middle2X + 0.75f, WALK_SPEED).SetSpeedBased().SetEase(Ease.Linear).OnComplete(() =>
         {
             doraAnim.Play("dora_breath");
             dora.localPosition = new Vector3(11f + 3.5f + 3, dora.localPosition.y, dora.localPosition.z);
         });
 
-        amy.DOLocalMoveX(middle1X - 0.75f, WALK_SPEEd).SetSpeedBased().SetEase(Ease.Linear).OnComplete(() =>
+        amy.DOLocalMoveX(middle2X - 0.75f, WALK_SPEED).SetSpeedBased().SetEase(Ease.Linear).OnComplete(() =>
         {
             amyAnim.Play("amy_breath");
             amy.localPosition = new Vector3(20.53f, amy.localPosition.y, amy.localPosition.z);
@@ -529,7 +528,7 @@ public class PartyViewController : MonoBehaviour
             float flipX = jasmine.localPosition.x < 10 ? 1 : -1;
             jasmine.localScale = new Vector3(Mathf.Abs(jasmine.localScale.x) * flipX, jasmine.localScale.y, 1);
             MoveToZone2();
-             yield return jasmine.DOLocalMoveX(10, WALK_SPEEd).SetSpeedBased().SetEase(Ease.Linear).WaitForCompletion();
+             yield return jasmine.DOLocalMoveX(10, WALK_SPEED).SetSpeedBased().SetEase(Ease.Linear).WaitForCompletion();
 
             yield return new WaitForSeconds(0.2f);
 
@@ -570,7 +569,7 @@ public class PartyViewController : MonoBehaviour
         float flipX = jasmine.localPosition.x < 19 ? 1 : -1;
         jasmine.localScale = new Vector3(Mathf.Abs(jasmine.localScale.x) * flipX, jasmine.localScale.y, 1);
         MoveToZone3();
-        yield return jasmine.DOLocalMoveX(19, WALK_SPEEd).SetSpeedBased().SetEase(Ease.Linear).WaitForCompletion();
+        yield return jasmine.DOLocalMoveX(19, WALK_SPEED).SetSpeedBased().SetEase(Ease.Linear).WaitForCompletion();
 
         yield return new WaitForSeconds(0.2f);
 
@@ -613,7 +612,7 @@ public class PartyViewController : MonoBehaviour
         float flipX = jasmine.localPosition.x < 25.3f ? 1 : -1;
         jasmine.localScale = new Vector3(Mathf.Abs(jasmine.localScale.x) * flipX, jasmine.localScale.y, 1);
         MoveToZone4();
-        yield return jasmine.DOLocalMoveX(25.3f, WALK_SPEEd).SetSpeedBased().SetEase(Ease.Linear).WaitForCompletion();
+        yield return jasmine.DOLocalMoveX(25.3f, WALK_SPEED).SetSpeedBased().SetEase(Ease.Linear).WaitForCompletion();
 
         yield return new WaitForSeconds(0.2f);
 

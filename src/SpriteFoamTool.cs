@@ -33,7 +33,7 @@ public class SpriteFoamTool : MonoBehaviour
     private bool m_isOver;
 
     private ScribbleCheckData m_checkData;
-    private SpriteDrag m_Drager;
+    private SpriteDrag m_Drag;
     private Sprite m_default;
 
     private SpriteRenderer m_render;
@@ -44,15 +44,15 @@ public class SpriteFoamTool : MonoBehaviour
     /// </summary>
     void Start()
     {
-        m_Drager = GetComponent<SpriteDrag>();
-        m_Drager.OnBeginDragAction += OnBeginDragAction;
-        m_Drager.OnDragAction += OnDragAction;
-        m_Drager.OnEndDragAction += OnEndDragAction;
-        m_Drager.OnTweenBackAction += OnTweenBackAction;
+        m_Drag = GetComponent<SpriteDrag>();
+        m_Drag.OnBeginDragAction += OnBeginDragAction;
+        m_Drag.OnDragAction += OnDragAction;
+        m_Drag.OnEndDragAction += OnEndDragAction;
+        m_Drag.OnTweenBackAction += OnTweenBackAction;
 
-        if (m_Drager.dragTarget)
+        if (m_Drag.dragTarget)
         {
-            m_render = m_Drager.dragTarget.GetComponent<SpriteRenderer>();
+            m_render = m_Drag.dragTarget.GetComponent<SpriteRenderer>();
         }
         else
         {           
@@ -92,7 +92,7 @@ public class SpriteFoamTool : MonoBehaviour
         foamZonePoints = m_checkData.checkPoints;
         foamsDictionary = new Dictionary<string, Transform>();
         m_isOver = false;
-        m_Drager.canDrag = true;
+        m_Drag.canDrag = true;
     }
 
     void OnBeginDragAction(SpriteDrag obj)
@@ -192,15 +192,15 @@ public class SpriteFoamTool : MonoBehaviour
                         {
                             AudioManager.Instance.StopMusicByPath(dragingToolSoundPath);
                         }
-                        m_Drager.canDrag = false;
-                        m_Drager.transform.localScale = Vector3.one;
+                        m_Drag.canDrag = false;
+                        m_Drag.transform.localScale = Vector3.one;
                         m_isOver = true;
                         m_render.sprite = m_default;
                         if (draggingTip)
                         {
                             draggingTip.SetActive(false);
                         }
-                        m_Drager.BackPosition();
+                        m_Drag.BackPosition();
                         // Returning skips the progress report for the completing foam; onComplete
                         // follows from the tween back.
                         return;
@@ -229,7 +229,7 @@ public class SpriteFoamTool : MonoBehaviour
             string key = point.x + "-" + point.y;
             if (foamsDictionary.ContainsKey(key) && Vector2.Distance(local, point) < radius)
             {
-                RemoveFoarmAnim(foamsDictionary[key]);
+                RemoveFoamAnim(foamsDictionary[key]);
                 foamsDictionary.Remove(key);
             }
         }
@@ -241,7 +241,7 @@ public class SpriteFoamTool : MonoBehaviour
         }
     }
 
-    void RemoveFoarmAnim(Transform foam)
+    void RemoveFoamAnim(Transform foam)
     {
         if (!string.IsNullOrEmpty(removeFoamSoundPath))
         {

@@ -4,13 +4,13 @@ using System.Collections;
 
 /// <summary>
 /// Plays its voice clips one after another, each for its length, and reports the index of the
-/// clip playing through onChanage, then -1 when the last one has ended.
+/// clip playing through onChange, then -1 when the last one has ended.
 /// </summary>
 public class AnimationAudios : MonoBehaviour
 {
     public AudioClip[] audios;
 
-    public Action<int> onChanage;
+    public Action<int> onChange;
 
     IEnumerator Start()
     {
@@ -28,9 +28,9 @@ public class AnimationAudios : MonoBehaviour
 
     void Report(int index)
     {
-        if (onChanage != null)
+        if (onChange != null)
         {
-            onChanage(index);
+            onChange(index);
         }
     }
 }

@@ -77,16 +77,16 @@ public class FanDesignViewController : MonoBehaviour
     /// The eraser is found under the saw, not the pen: sawing erases the marked line from the same
     /// painter the pen drew on.
     /// </summary>
-    EarserTool m_EarseTool;
-    public EarserTool earesTool
+    EraserTool m_EraserTool;
+    public EraserTool eraserTool
     {
         get
         {
-            if (m_EarseTool == null)
+            if (m_EraserTool == null)
             {
-                m_EarseTool = saw.GetComponentInChildren<EarserTool>();
+                m_EraserTool = saw.GetComponentInChildren<EraserTool>();
             }
-            return m_EarseTool;
+            return m_EraserTool;
         }
     }
 
@@ -288,7 +288,7 @@ public class FanDesignViewController : MonoBehaviour
     {
         saw.gameObject.SetActive(true);
         sawTool.enabled = false;
-        earesTool.enabled = false;
+        eraserTool.enabled = false;
         yield return new WaitForSeconds(delay);
 
 
@@ -311,11 +311,11 @@ public class FanDesignViewController : MonoBehaviour
 
         yield return saw.transform.DOMove(start.position, m_TweenDuring).SetEase(Ease.OutCubic).WaitForCompletion();
 
-        earesTool.enabled = true;
-        earesTool.SetDragEnable(true);
+        eraserTool.enabled = true;
+        eraserTool.SetDragEnable(true);
         // isErase makes the saw's strokes remove the pen marks from the line painter.
-        earesTool.painterCanvas = new RenderTexturePainter[] { line.GetComponent<RenderTexturePainter>() };
-        earesTool.painterCanvas[0].isErase = true;
+        eraserTool.painterCanvas = new RenderTexturePainter[] { line.GetComponent<RenderTexturePainter>() };
+        eraserTool.painterCanvas[0].isErase = true;
 
         sawTool.enabled = true;
         sawTool.GetComponent<Graphic>().raycastTarget = true;
@@ -346,12 +346,12 @@ public class FanDesignViewController : MonoBehaviour
             sawTool.OnDragAction -= OnSawDrag;
             sawTool.dragTarget.DOMove(end.position, 0.2f);
             // Wipes the whole line once the cut is complete, whatever the player erased so far.
-            earesTool.painterCanvas[0].ClearCanvas();
+            eraserTool.painterCanvas[0].ClearCanvas();
 
             // The dragged saw has a child particle system; stopping it and the eraser sounds ends
             // the cutting feedback.
             drager.GetComponentInChildren<ParticleSystem>().Stop();
-            earesTool.StopSounds();
+            eraserTool.StopSounds();
 
             // Cuts run in the order 0, 2, 3, 1, not the measuring order; the final else is line 1.
             // Each cut slides and fades the board piece it frees.

@@ -242,7 +242,7 @@ public class MakeupUIController : MonoBehaviour {
                 lipstickTool.painterCanvas2.Init();
         }));
 
-        ShowLisptickTool();
+        ShowLipstickTool();
 
         url = "module3/lipstick/lipstick_" + i + ".png";
         StartCoroutine(ChangeToolIcon(url, lipstickTool.transform.FindChild("u").GetComponent<Image>()));
@@ -427,7 +427,7 @@ public class MakeupUIController : MonoBehaviour {
             eyelashTool.PlayJumpAnim();
         }
     }
-    public void ShowLisptickTool() {
+    public void ShowLipstickTool() {
         m_CurrTool = lipstickTool.transform as RectTransform;
         if(!lipstickTool.gameObject.activeSelf) {
             lipstickTool.gameObject.SetActive(true);

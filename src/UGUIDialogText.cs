@@ -21,7 +21,7 @@ public class UGUIDialogText : MonoBehaviour
         textDialog.localScale = Vector3.zero;
 
         m_animAudios = GetComponent<AnimationAudios>();
-        m_animAudios.onChanage = onAudioChange;
+        m_animAudios.onChange = onAudioChange;
     }
 
     void onAudioChange(int index)

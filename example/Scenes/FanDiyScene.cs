@@ -52,7 +52,7 @@ public static class FanDiyScene
 		v.pen = Tool(Kit.At(Kit.Make("Pen", canvas).transform, 700, 200), "pen");
 		v.pen.gameObject.AddComponent<ScribbleTool>();
 		v.saw = Tool(Kit.At(Kit.Make("Saw", canvas).transform, 700, -200), "saw");
-		v.saw.gameObject.AddComponent<EarserTool>().dragSoundPath = "Tools/saw";
+		v.saw.gameObject.AddComponent<EraserTool>().dragSoundPath = "Tools/saw";
 		Kit.Make("Particle", v.saw, typeof(ParticleSystem));
 		// The tape waits active off screen: ShowTape reaches its tool before it shows it.
 		foreach (Transform t in new[] { v.pen, v.saw })

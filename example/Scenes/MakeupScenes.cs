@@ -200,10 +200,10 @@ public static class MakeupScenes
 		sm.mesh.vertices = new Vector3[] { new Vector3(-.32f, -.16f, 0), new Vector3(.32f, -.16f, 0), new Vector3(-.32f, .16f, 0), new Vector3(.32f, .16f, 0) };
 		sm.mesh.triangles = new int[] { 0, 2, 1, 2, 3, 1 };
 		sm.uvs = new Vector2[] { Vector2.zero, Vector2.right, Vector2.up, Vector2.one };
-		GameObject go = Kit.Make("Lipstick_" + half, mouth.transform, typeof(MeshFilter), typeof(MeshRenderer), typeof(RenderTexturePainter), typeof(LisptickBindMouth));
+		GameObject go = Kit.Make("Lipstick_" + half, mouth.transform, typeof(MeshFilter), typeof(MeshRenderer), typeof(RenderTexturePainter), typeof(LipstickBindMouth));
 		go.GetComponent<Renderer>().sharedMaterial = Mat();
 		go.GetComponent<MeshFilter>().sharedMesh = new Mesh();
-		go.GetComponent<LisptickBindMouth>().sm = sm;
+		go.GetComponent<LipstickBindMouth>().sm = sm;
 		RenderTexturePainter painter = go.GetComponent<RenderTexturePainter>();
 		painter.sourceTexture = new Texture2D(64, 32);
 		painter.sourceTexture.name = "mouth_" + half;

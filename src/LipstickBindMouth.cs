@@ -6,7 +6,7 @@ using Bone2D;
 /// Copies the mouth SpriteMesh's current vertices and triangles into this mesh every LateUpdate so
 /// painted lipstick follows the deformed mouth.
 /// </summary>
-public class LisptickBindMouth : MonoBehaviour
+public class LipstickBindMouth : MonoBehaviour
 {
 
 	public SpriteMesh sm;

@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 /// dragged, the loop sound dragSoundPath plays and the particle system under the dragged object
 /// runs.
 /// </summary>
-public class EarserTool : MonoBehaviour
+public class EraserTool : MonoBehaviour
 {
     public RenderTexturePainter[] painterCanvas;
     public string dragSoundPath;

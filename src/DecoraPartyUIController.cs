@@ -72,7 +72,7 @@ public class DecoraPartyUIController : MonoBehaviour
 			BasePageManager.sharedData["UnlockedMap"] = 2;
 			UnlockManager.instance.SetMapLevel(2);
 		}
-		Loading loading = Instantiate(Resources.Load<Loading>("Loading")) as Loading;
+		Loading loading = Instantiate(Resources.Load<Loading>("Loading"));
 		loading.nextScene = "MapPage";
 		// 5.5s leaves time for ScrollShowScene before the map loads.
 		loading.delay = 5.5f;

@@ -63,7 +63,7 @@ public class DressupUIController : MonoBehaviour
 			// stops building the remaining icons.
 			Sprite iconSprite = BasePageManager.cacheSprite[query];
 
-			RectTransform fanIcon = Instantiate(fanIconPrefab) as RectTransform;
+			RectTransform fanIcon = Instantiate(fanIconPrefab);
 			// The icon's name is its index in diyFans; the click handler parses it back with
 			// int.Parse to pick the fan, so renaming the object breaks ChangeFan.
 			fanIcon.name = i + string.Empty;

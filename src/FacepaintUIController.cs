@@ -129,7 +129,7 @@ public class FacepaintUIController : MonoBehaviour
 		for (int i = 1; i < 8; i++) {
 			string url = "facepaint_1_" + m_Paint1D + "_" + i;
 			Sprite sp = BasePageManager.cacheSprite [url];
-			RectTransform icon = (RectTransform)Instantiate (IconPrefab);
+			RectTransform icon = Instantiate (IconPrefab);
 			icon.name = i + "";
 			icon.SetParent (facepaint_1_c_Icons);
 			icon.localScale = Vector3.one;
@@ -172,7 +172,7 @@ public class FacepaintUIController : MonoBehaviour
 		for (int i = 1; i < 8; i++) {
 			string url = "facepaint_2_" + m_Paint2D + "_" + i;
 			Sprite sp = BasePageManager.cacheSprite [url];
-			RectTransform icon = (RectTransform)Instantiate (IconPrefab);
+			RectTransform icon = Instantiate (IconPrefab);
 			icon.name = i + "";
 			icon.SetParent (facepaint_2_c_Icons);
 			icon.localScale = Vector3.one;

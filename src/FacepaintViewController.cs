@@ -25,7 +25,7 @@ public class FacepaintViewController : MonoBehaviour {
 		if (GameManager.Instance.savedJasmine != null) {
 			Destroy (jamsime.GetChild (0).gameObject);
 			m_SavePart = GameManager.Instance.savedJasmine.GetComponentInChildren<BodyPart> (true);
-			GameObject jasmineSave = Instantiate (GameManager.Instance.savedJasmine) as GameObject;
+			GameObject jasmineSave = Instantiate (GameManager.Instance.savedJasmine);
 			m_Part = jasmineSave.GetComponentInChildren<BodyPart> (true);
 			jasmineSave.transform.parent = jamsime;
 			jasmineSave.transform.localScale = Vector3.one;
@@ -195,7 +195,7 @@ public class FacepaintViewController : MonoBehaviour {
 		// The copy is taken 0.5 s after the breath trigger is set. It is kept inactive, moved to x
 		// 3000 and survives scene loads.
 		yield return new WaitForSeconds (0.5f);
-		GameManager.Instance.savedJasmine = Instantiate (m_Part.gameObject) as GameObject;
+		GameManager.Instance.savedJasmine = Instantiate (m_Part.gameObject);
 		GameManager.Instance.savedJasmine.name = "jasmine";
 		m_SavePart = GameManager.Instance.savedJasmine.GetComponentInChildren<BodyPart> (true);
 		GameManager.Instance.savedJasmine.SetActive (false);

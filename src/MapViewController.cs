@@ -99,7 +99,7 @@ public class MapViewController : MonoBehaviour
 			// DestroyImmediate, not Destroy, so the GetComponentInChildren call below cannot still
 			// find the old child's Animator this frame.
 			DestroyImmediate(jasmine.transform.GetChild(0).gameObject);
-			GameObject jasmineSave = Instantiate(GameManager.Instance.savedJasmine) as GameObject;
+			GameObject jasmineSave = Instantiate(GameManager.Instance.savedJasmine);
 			jasmineSave.transform.parent = jasmine.transform;
 			jasmineSave.transform.localScale = Vector3.one;
 			jasmineSave.transform.localPosition = Vector3.zero;
@@ -183,7 +183,7 @@ public class MapViewController : MonoBehaviour
 		AudioManager.Instance.PlaySoundEffect("UI/button_common");
 		// Stops the RandomAnim repeat.
 		CancelInvoke();
-		Loading loading = Instantiate(Resources.Load<Loading>("Loading")) as Loading;
+		Loading loading = Instantiate(Resources.Load<Loading>("Loading"));
 		// 2.75s before the next scene, enough for the 0.4s press, the 1s move and the shine.
 		loading.delay = 1.25f + 1.5f;
 		loading.nextScene = levelName;

@@ -55,7 +55,7 @@ public class PartyUIController : MonoBehaviour {
 			UnlockManager.instance.SetMapLevel(7);		
 		}
 		
-		Loading load = (Instantiate(Resources.Load<Loading>("Loading"))) as Loading;
+		Loading load = Instantiate(Resources.Load<Loading>("Loading"));
 		load.nextScene = "Comic2Page";
 		
 		HideLeftAndRight();
@@ -108,11 +108,11 @@ public class PartyUIController : MonoBehaviour {
 	
 	public void OnCamera () {
 		AudioManager.Instance.PlaySoundEffect("UI/button_camera");
-		Transform photoPopup = Instantiate(Resources.Load<Transform>("PhotoPopUp")) as Transform ;
+		Transform photoPopup = Instantiate(Resources.Load<Transform>("PhotoPopUp"));
 		// Position and scale are reset after parenting because SetParent keeps the world transform
 		// by default.
 		photoPopup.SetParent(GameObject.FindGameObjectWithTag("Canvas").transform);
-		photoPopup.transform.localPosition = Vector3.zero;
-		photoPopup.transform.localScale = Vector3.one;
+		photoPopup.localPosition = Vector3.zero;
+		photoPopup.localScale = Vector3.one;
 	}
 }

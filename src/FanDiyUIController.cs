@@ -382,9 +382,8 @@ public class FanDiyUIController : MonoBehaviour
 	public void UnlockIcons()
 	{
 		// 解锁已完成的部分Icon
-		ToolIconButton[] buttons = null;
 		// includeInactive is true so icons in hidden groups are unlocked too.
-		buttons = keelColor_Icons.GetComponentsInChildren<ToolIconButton>(true);	
+		ToolIconButton[] buttons = keelColor_Icons.GetComponentsInChildren<ToolIconButton>(true);	
 		foreach(ToolIconButton ib in buttons)
 		{
 			ib.Unlock();

@@ -435,7 +435,7 @@ public class MakeupUIController : MonoBehaviour {
             AudioManager.Instance.PlaySoundEffect("UI/pop_up_open");
             (lipstickTool.transform as RectTransform).DOAnchorPosX(-90f, 0.7f).SetEase(Ease.OutBack).OnComplete(() => {
                 lipstickTool.GetComponent<UGUIDrag>().enabled = true;
-            }); ;
+            });
         } else {
             lipstickTool.PlayJumpAnim();
         }

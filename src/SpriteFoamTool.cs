@@ -158,8 +158,7 @@ public class SpriteFoamTool : MonoBehaviour
         {
             return;
         }
-        Vector2 local;
-        local = foamAddContainer.InverseTransformPoint(worldPos);
+        Vector2 local = foamAddContainer.InverseTransformPoint(worldPos);
         if (!m_isOver)
         {
             for (int i = 0; i < foamZonePoints.Count; i++)
